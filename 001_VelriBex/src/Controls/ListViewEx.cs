@@ -1,0 +1,43 @@
+using System.Windows.Input;
+using Xamarin.Forms;
+
+namespace VelriBex.Controls
+{
+    /// <summary>
+    /// List view that forwards each selection to a bindable Command and then clears the selection,
+    /// so rows act like taps.
+    /// </summary>
+    public class ListViewEx : ListView
+    {
+        public ListViewEx() : base()
+        {
+            ItemSelected += OnItemSelected;
+        }
+
+        public static readonly BindableProperty CommandProperty = BindableProperty.Create(propertyName: "Command",
+            returnType: typeof(ICommand),
+            declaringType: typeof(FastListView),
+            defaultValue: null,
+            defaultBindingMode: BindingMode.TwoWay);
+
+        public ICommand Command
+        {
+            get { return (ICommand)GetValue(CommandProperty); }
+            set { SetValue(CommandProperty, value); }
+        }
+
+        private void OnItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            if (e == null)
+                return;
+
+            if (Command != null)
+            {
+                Command.Execute(e.SelectedItem);
+            }
+            // Clearing lets the same row be tapped again, but it raises ItemSelected again with a
+            // null item, so Command must accept null.
+            SelectedItem = null;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using VelriBex.Constants;
+using VelriBex.ViewModels;
+
+using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Xamarin.Forms.Xaml;
+
+namespace VelriBex.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class HistoryView : ContentPage
+    {
+        public HistoryView()
+        {
+            InitializeComponent();
+
+            Title = "Aansluitingshistoriek";
+
+            // Pushed pages show a back button without this long title.
+            NavigationPage.SetBackButtonTitle(this, string.Empty);
+            // Keeps rows out of iOS notch areas.
+            On<iOS>().SetUseSafeArea(true);
+        }
+    }
+}

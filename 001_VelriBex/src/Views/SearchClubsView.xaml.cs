@@ -1,0 +1,17 @@
+using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+
+namespace VelriBex.Views
+{
+    public partial class SearchClubsView : ContentPage
+    {
+        public SearchClubsView()
+        {
+            InitializeComponent();
+            // Pages pushed from here show an untitled back arrow.
+            NavigationPage.SetBackButtonTitle(this, string.Empty);
+            // Keeps content clear of the iOS notch.
+            On<iOS>().SetUseSafeArea(true);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace VelriBex.Core.Interfaces
+{
+    public interface IHttpRequestEnricherProvider
+    {
+        IEnumerable<IHttpRequestEnricher> RequestEnrichers { get; }
+    }
+}

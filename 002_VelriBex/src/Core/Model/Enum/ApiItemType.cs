@@ -1,0 +1,10 @@
+using System;
+
+namespace VelriBex.Core.Model.Enum
+{
+    public enum ApiItemType
+    {
+        Blog,
+        Event
+    }
+}

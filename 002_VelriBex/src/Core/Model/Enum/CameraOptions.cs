@@ -1,0 +1,11 @@
+using System;
+
+namespace VelriBex.Core.Model.Enum
+{
+    public enum CameraOptions
+    {
+        PickPhoto,
+        TakePhoto,
+        Other
+    }
+}

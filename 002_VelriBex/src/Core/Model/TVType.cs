@@ -1,0 +1,9 @@
+namespace VelriBex.Core.Model
+{
+    public enum TVType
+    {
+        PREVIOUSCLUB,
+        CURRENTCLUB,
+        TEAM
+    }
+}

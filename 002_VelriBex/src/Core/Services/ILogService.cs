@@ -1,0 +1,7 @@
+namespace VelriBex.Core.Services
+{
+    public interface ILogService
+    {
+        void Log(string input);
+    }
+}
