@@ -45,7 +45,7 @@ namespace VelriBex.Droid.Services
                         case FavType.Team:
                             type = "2";
                             break;
-                        case FavType.Player:
+                        case FavType.Reeks:
                             type = "6";
                             break;
                     }

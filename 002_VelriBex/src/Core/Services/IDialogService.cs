@@ -6,7 +6,7 @@ namespace VelriBex.Core.Services
     public interface IDialogService
     {
         void DisplayLoader(string text, bool show);
-        Task<string> DisplayInputAlert(string title, string message, string placeHolder, bool isResultDialog, bool isEnterDORREZONr);
+        Task<string> DisplayInputAlert(string title, string message, string placeHolder, bool isResultDialog = false, bool isEnterDORREZONr = false);
         Task<string> DisplayEmailAlert(string title, string message);
         void DisplayAlert(string title, string message);
         Task DisplayAlertWithResult(string title, string message);

@@ -348,9 +348,9 @@ namespace VelriBex.Core.ViewModels
                     Logger.Log(obj.Name);
                     Dialog.DisplayLoader("Team ophalen...", true);
 
-                    Team teamDetail = await APIService.Execute(obj.Id, APIMethods.GetTeamDetail);
+                    Team teamDetail = (Team)await APIService.Execute(obj.Id, APIMethods.GetTeamDetail);
 
-                    ObservableCollection<Game> games = await APIService.Execute(obj.Id, APIMethods.GetTeamGames);
+                    ObservableCollection<Game> games = (ObservableCollection<Game>)await APIService.Execute(obj.Id, APIMethods.GetTeamGames);
 
                     // The local team is looked up by Id next to the fetched detail, because
                     // TeamDetailViewModel takes both; it is null when the Id is not among the
@@ -358,7 +358,7 @@ namespace VelriBex.Core.ViewModels
                     var team = _club.Teams.SingleOrDefault(x => x.Id == obj.Id);
 
                     await Navigation.NavigateTo(
-                            nameof(TeamDetailViewModel),
+                            "TeamDetailViewModel",
                             teamDetail,
                             _club,
                             team,

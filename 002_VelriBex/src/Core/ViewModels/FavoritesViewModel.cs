@@ -254,7 +254,7 @@ namespace VelriBex.Core.ViewModels
                     }
                     else
                     {
-                        client = await APIService.Execute(obj.Id, APIMethods.GetClubDetail);
+                        client = (Club)await APIService.Execute(obj.Id, APIMethods.GetClubDetail);
 
                         foreach (var team in client.Teams)
                         {
@@ -352,7 +352,7 @@ namespace VelriBex.Core.ViewModels
                             switch (fave.Type)
                             {
                                 case FavType.Club:
-                                    ObservableCollection<Game> club = await APIService.Execute(fave.Id, APIMethods.GetClubGames);
+                                    ObservableCollection<Game> club = (ObservableCollection<Game>)await APIService.Execute(fave.Id, APIMethods.GetClubGames);
 
                                     Logger.Log("FAVORITE DONE COMMAND: FETCHED CLUB GAME");
                                     foreach (var item in club)
@@ -361,7 +361,7 @@ namespace VelriBex.Core.ViewModels
                                     }
                                     break;
                                 case FavType.Team:
-                                    ObservableCollection<Game> team = await APIService.Execute(fave.Id, APIMethods.GetTeamGames);
+                                    ObservableCollection<Game> team = (ObservableCollection<Game>)await APIService.Execute(fave.Id, APIMethods.GetTeamGames);
 
                                     Logger.Log("FAVORITE DONE COMMAND: FETCHED TEAM GAME");
                                     foreach (var item in team)
@@ -370,7 +370,7 @@ namespace VelriBex.Core.ViewModels
                                     }
                                     break;
                                 case FavType.Reeks:
-                                    ObservableCollection<Game> pool = await APIService.Execute(fave.Id, APIMethods.GetCompetitionGames);
+                                    ObservableCollection<Game> pool = (ObservableCollection<Game>)await APIService.Execute(fave.Id, APIMethods.GetCompetitionGames);
 
                                     Logger.Log("FAVORITE DONE COMMAND: FETCHED POOL GAME");
                                     foreach (var item in pool)
@@ -390,9 +390,9 @@ namespace VelriBex.Core.ViewModels
 
                         // The blog and event calls do not depend on the favorites, so they take an
                         // empty argument.
-                        List<BlogItem> blogItems = await APIService.Execute(string.Empty, APIMethods.GetBlogItems);
+                        List<BlogItem> blogItems = (List<BlogItem>)await APIService.Execute(string.Empty, APIMethods.GetBlogItems);
                         var blogList = new ObservableCollection<BlogItem>(blogItems);
-                        List<EventItem> eventItems = await APIService.Execute(string.Empty, APIMethods.GetEventItems);
+                        List<EventItem> eventItems = (List<EventItem>)await APIService.Execute(string.Empty, APIMethods.GetEventItems);
                         var agendaList = new ObservableCollection<EventItem>(eventItems);
 
                         //needed for start of app and navigation logic ...

@@ -2037,7 +2037,7 @@ namespace VelriBex.Core.ViewModels
                         {
                             foreach (Favorite item in _selectedFavorites)
                             {
-                                PushEnabledFavorite favorite = new PushEnabledFavorite() { Favorite = item, EnablePushCommand = new CustomCommand<Favorite>((obj2) => { UpdateOneSignalTag(item); }) };
+                                PushEnabledFavorite favorite = new PushEnabledFavorite() { Favorite = item, EnablePushCommand = new CustomCommand(() => { UpdateOneSignalTag(item); }) };
                                 favorite.IsPushEnabled = ids.Contains(item.Id);
                                 settingsFavorites.Add(favorite);
                             }
@@ -2766,7 +2766,7 @@ namespace VelriBex.Core.ViewModels
                 return new CustomCommand(async () =>
                 {
                     CameraOptions option = await Dialog.OpenCameraOptionsChooser("Neem een foto" ,"Wil je een foto kiezen uit je bibliotheek, of er een nemen met je camera?", "Neem een foto", "Kies een foto", "Annuleer");
-                    if (option == CameraOptions.Library)
+                    if (option == CameraOptions.PickPhoto)
                     {
                         var file = await Current.PickPhotoAsync(new Plugin.Media.Abstractions.PickMediaOptions
                         {

@@ -550,7 +550,7 @@ namespace VelriBex.Core.ViewModels
                 {
                     var action = await Dialog.OpenCameraOptionsChooser("Neem een foto", "Wil je een foto kiezen uit je bibliotheek, of er een nemen met je camera?", "Neem een foto", "Kies een foto", "Annuleer");
 
-                    if (action == CameraOptions.SelectFromLibrary)
+                    if (action == CameraOptions.PickPhoto)
                     {
 
                         var file = await CrossMedia.Current.PickPhotoAsync(new PickMediaOptions()

@@ -8,11 +8,7 @@ using VelriBex.Core.Infrastructure;
 using VelriBex.Core.Interfaces;
 using VelriBex.Core.Model;
 using VelriBex.Core.Model.Enum;
-using VelriBex.Core.Service;
-using MoreLinq.Extensions;
-using VelriBex.Core.Service.CompetitionService;
-using VelriBex.Core.Service.NavigationService;
-using VelriBex.Core.Service.OneSignalNotificationService;
+using VelriBex.Core.Services;
 using Xamarin.Essentials;
 
 namespace VelriBex.Core.ViewModels
@@ -117,8 +113,8 @@ namespace VelriBex.Core.ViewModels
                             var pushFav = new PushEnabledFavorite
                             {
                                 Favorite = item,
-                                // ICommand to call from xaml
-                                EnablePushCommand = new CustomCommand<Favorite>(obj2 =>
+                                // ICommand to call from xaml; the switch executes it with null, so it takes no argument
+                                EnablePushCommand = new CustomCommand(() =>
                                 {
                                     UpdateOneSignalTag(item);
                                 }),
