@@ -85,7 +85,7 @@ namespace LeagueServer
             }).ToArray())));
             api.MapGet("/clubs/detail", (string guid) => Json(store.Club(guid) is { } c ? store.ClubJson(c) : null));
             api.MapGet("/clubs/games", (string guid) => Json(store.Games(g => LeagueStore.IsOfClub(g.Home, guid) || LeagueStore.IsOfClub(g.Away, guid))));
-            api.MapGet("/clubs/logo", (string guid) => store.Club(guid) is { } c ? Results.Json((string)c["logo"] ?? "icon.png") : Results.NotFound());
+            api.MapGet("/clubs/logo", (string guid) => store.Club(guid) is { } c ? Results.Text((string)c["logo"] ?? "icon.png") : Results.NotFound());
             api.MapGet("/teams/detail", (string guid) => Json(store.Team(guid) is { } t ? store.TeamJson(t, true) : null));
             api.MapGet("/teams/games", (string guid) => Json(store.Games(g => g.Home == guid || g.Away == guid)));
             api.MapGet("/pools", () => Json(new JsonArray(store.Data.Pools.Select(p => (JsonNode)new JsonObject

@@ -6,6 +6,11 @@ namespace VelriBex.Core
         {
             public const string ClientTokenKey = "YOUR_CLIENT_TOKEN";
 
+            // The league/account API (its URL must contain "bridator", see AuthenticationEnricher)
+            // and the CMS, both served by the stand-in server on this machine.
+            public const string LeagueApiBaseUrl = "http://127.0.0.1:5080/bridator/api/";
+            public const string CmsApiBaseUrl = "http://127.0.0.1:5080/cms/api/";
+
             public const string BlogApiUsername = "YOUR_BLOG_API_USERNAME";
             public const string BlogApiPassword = "YOUR_BLOG_API_PASSWORD";
             public const string BlogApiImageBaseUrl = "http://www.league.example/src/Frontend/Files/blog/images/800x500/";
