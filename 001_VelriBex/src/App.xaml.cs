@@ -31,7 +31,7 @@ namespace VelriBex
 			// Screens are registered before this lookup; the login page can only be resolved after
 			// its view model is registered.
 			var loginPage = Injector.Container.GetInstance<INavigationService>().GetPage(nameof(LoginViewModel), false);
-			MainPage = new NavigationPage(loginPage)
+			MainPage = new NavigationPage((Page)loginPage)
             {
                 BarBackgroundColor = DefaultColors.MainColor,
                 BarTextColor = DefaultColors.MainTextColor
@@ -114,7 +114,7 @@ namespace VelriBex
 			if (Connectivity.NetworkAccess != Xamarin.Essentials.NetworkAccess.Internet)
 			{
 				var loginPage = Injector.Container.GetInstance<INavigationService>().GetPage(nameof(LoginViewModel), new object[] { });
-				MainPage = new NavigationPage(loginPage)
+				MainPage = new NavigationPage((Page)loginPage)
 				{
 					BarBackgroundColor = DefaultColors.MainColor,
 					BarTextColor = DefaultColors.MainTextColor
@@ -136,7 +136,7 @@ namespace VelriBex
 			if (Connectivity.NetworkAccess != Xamarin.Essentials.NetworkAccess.Internet)
 			{
 				var loginPage = Injector.Container.GetInstance<INavigationService>().GetPage(nameof(LoginViewModel));
-				MainPage = new NavigationPage(loginPage)
+				MainPage = new NavigationPage((Page)loginPage)
 				{
 					BarBackgroundColor = DefaultColors.MainColor,
 					BarTextColor = DefaultColors.MainTextColor

@@ -46,10 +46,10 @@ namespace VelriBex.Tests
                 Preferences.Set("PASSWORD_KEY", "geheim");
                 var league = "http://127.0.0.1:5080/bridator/api/account";
                 var cms = "http://127.0.0.1:5080/cms/api/blog/items";
-                var blogCredentials = "Basic " + Base64($"{Constants.ApiResources.BlogApiUsername}:{Constants.ApiResources.BlogApiPassword}");
+                var blogCredentials = "Basic " + Base64($"{Core.Constants.ApiResources.BlogApiUsername}:{Core.Constants.ApiResources.BlogApiPassword}");
 
                 // League calls carry the user's email, password and the client token.
-                Assert.Equal("Basic " + Base64($"jan@club.example:geheim:{Constants.ApiResources.ClientTokenKey}"), await AuthorizationFor(league));
+                Assert.Equal("Basic " + Base64($"jan@club.example:geheim:{Core.Constants.ApiResources.ClientTokenKey}"), await AuthorizationFor(league));
                 Assert.Equal(blogCredentials, await AuthorizationFor(cms));
 
                 // A stored auth header replaces the user credentials on league calls only.
@@ -59,7 +59,7 @@ namespace VelriBex.Tests
 
                 // A guest (nothing stored) still sends the client token.
                 Preferences.Clear();
-                Assert.Equal("Basic " + Base64($"::{Constants.ApiResources.ClientTokenKey}"), await AuthorizationFor(league));
+                Assert.Equal("Basic " + Base64($"::{Core.Constants.ApiResources.ClientTokenKey}"), await AuthorizationFor(league));
             }
             finally
             {

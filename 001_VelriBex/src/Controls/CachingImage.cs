@@ -13,7 +13,7 @@ namespace VelriBex.Controls
         public CachingImage()
         {
             CacheDuration = TimeSpan.FromDays(30);
-            CacheType = CacheType.All;
+            CacheType = FFImageLoading.Cache.CacheType.All;
             DownsampleToViewSize = true;
             DownsampleUseDipUnits = true;
             ErrorPlaceholder = "icon";

@@ -33,11 +33,11 @@ namespace VelriBex.Controls
             {
                 if (CurrentPage is ClubDetailAndroidInfoView)
                 {
-                    CurrentPageChangedCommand?.Execute(MenuItemsEnum.ClubDetailAndroidInfo);
+                    CurrentPageChangedCommand?.Execute(MenuItemsEnum.Detail);
                 }
                 else if (CurrentPage is ClubDetailAndroidTeamsView)
                 {
-                    CurrentPageChangedCommand?.Execute(MenuItemsEnum.ClubDetailAndroidTeams);
+                    CurrentPageChangedCommand?.Execute(MenuItemsEnum.Teams);
                 }
             };
         }

@@ -16,7 +16,7 @@ namespace VelriBex.Controls
 
         public static readonly BindableProperty CommandProperty = BindableProperty.Create(propertyName: "Command",
             returnType: typeof(ICommand),
-            declaringType: typeof(FastListView),
+            declaringType: typeof(ListViewEx),
             defaultValue: null,
             defaultBindingMode: BindingMode.TwoWay);
 

@@ -116,24 +116,24 @@ namespace VelriBex.Controls
         {
             switch (obj.SelectedTab)
             {
-                case MenuItemsEnum.Calendar:
+                case MenuItemsEnum.Wedstrijdkalender:
                     CurrentPage = calendar;
                     Title = "Wedstrijdkalender";
 
-                    CurrentPageChangedCommand?.Execute(MenuItemsEnum.Calendar);
+                    CurrentPageChangedCommand?.Execute(MenuItemsEnum.Wedstrijdkalender);
                     break;
-                case MenuItemsEnum.News:
+                case MenuItemsEnum.Nieuws:
                     CurrentPage = news;
 
-                    CurrentPageChangedCommand?.Execute(MenuItemsEnum.News);
+                    CurrentPageChangedCommand?.Execute(MenuItemsEnum.Nieuws);
                     break;
-                // Games has no tab of its own here, so it opens the calendar and is reported as
-                // Calendar.
-                case MenuItemsEnum.Games:
+                // Uitslagen has no tab of its own here, so it opens the calendar and is reported as
+                // Wedstrijdkalender.
+                case MenuItemsEnum.Uitslagen:
                     CurrentPage = calendar;
                     Title = "Wedstrijdkalender";
 
-                    CurrentPageChangedCommand?.Execute(MenuItemsEnum.Calendar);
+                    CurrentPageChangedCommand?.Execute(MenuItemsEnum.Wedstrijdkalender);
                     break;
                 default:
                     CurrentPage = news;
@@ -167,11 +167,11 @@ namespace VelriBex.Controls
             }
             else if (CurrentPage is NewsView)
             {
-                CurrentPageChangedCommand?.Execute(MenuItemsEnum.News);
+                CurrentPageChangedCommand?.Execute(MenuItemsEnum.Nieuws);
             }
             else if(CurrentPage is GameCalendarView)
             {
-                CurrentPageChangedCommand?.Execute(MenuItemsEnum.Calendar);
+                CurrentPageChangedCommand?.Execute(MenuItemsEnum.Wedstrijdkalender);
             }
             else if (CurrentPage is SearchClubsView)
             {
@@ -179,16 +179,16 @@ namespace VelriBex.Controls
             }
             else if (CurrentPage is RankingMainView)
             {
-                CurrentPageChangedCommand?.Execute(MenuItemsEnum.Ranking);
+                CurrentPageChangedCommand?.Execute(MenuItemsEnum.Rangschikking);
             }
             else if (CurrentPage is ProfileView)
             {
-                // The profile tab reports Games, not a profile item.
-                CurrentPageChangedCommand?.Execute(MenuItemsEnum.Games);
+                // The profile tab reports Uitslagen, not a profile item.
+                CurrentPageChangedCommand?.Execute(MenuItemsEnum.Uitslagen);
             }
             else if (CurrentPage is SettingsView)
             {
-                CurrentPageChangedCommand?.Execute(MenuItemsEnum.Settings);
+                CurrentPageChangedCommand?.Execute(MenuItemsEnum.Instellingen);
             }
             else if (CurrentPage is AgendaView)
             {
@@ -196,7 +196,7 @@ namespace VelriBex.Controls
             }
             else if (CurrentPage is MoreTabView)
             {
-                CurrentPageChangedCommand?.Execute(MenuItemsEnum.More);
+                CurrentPageChangedCommand?.Execute(MenuItemsEnum.Meer);
             }
         }
 

@@ -27,11 +27,11 @@ namespace VelriBex.Controls
             {
                 if (CurrentPage is TeamDetailAndroidInfoView)
                 {
-                    CurrentPageChangedCommand?.Execute(MenuItemsEnum.TeamDetailClubInfo);
+                    CurrentPageChangedCommand?.Execute(MenuItemsEnum.TeamDetail);
                 }
                 else if (CurrentPage is TeamDetailAndroidCompetitionsView)
                 {
-                    CurrentPageChangedCommand?.Execute(MenuItemsEnum.TeamDetailClubCompetition);
+                    CurrentPageChangedCommand?.Execute(MenuItemsEnum.Competities);
                 }
             };
         }

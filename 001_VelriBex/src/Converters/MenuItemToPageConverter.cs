@@ -9,7 +9,7 @@ namespace VelriBex.Converters
     public class MenuItemToPageConverter : IValueConverter
     {
         /// <summary>
-        /// Builds a new page on every call. Only LeagueGamesAndStandings maps to the calendar, and
+        /// Builds a new page on every call. Only Wedstrijdkalender maps to the calendar, and
         /// any other enum value falls back to NewsView.
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
@@ -18,7 +18,7 @@ namespace VelriBex.Converters
             {
                 return null;
             }
-            else if ((MenuItemsEnum)value == MenuItemsEnum.LeagueGamesAndStandings)
+            else if ((MenuItemsEnum)value == MenuItemsEnum.Wedstrijdkalender)
             {
                 return new GameCalendarView();
             }

@@ -1,8 +1,10 @@
 using VelriBex.Constants;
-using VelriBex.ViewModels;
+using VelriBex.Core.ViewModels;
 
 using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using NavigationPage = Xamarin.Forms.NavigationPage;
 using Xamarin.Forms.Xaml;
 
 namespace VelriBex.Views

@@ -1,5 +1,5 @@
 using VelriBex.Constants;
-using VelriBex.ViewModels;
+using VelriBex.Core.ViewModels;
 
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,8 +1,9 @@
 using System;
-using VelriBex.ViewModels;
+using VelriBex.Core.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using NavigationPage = Xamarin.Forms.NavigationPage;
 using Xamarin.Forms.Xaml;
 
 namespace VelriBex.Views

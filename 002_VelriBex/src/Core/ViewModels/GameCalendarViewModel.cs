@@ -58,6 +58,7 @@ namespace VelriBex.Core.ViewModels
         /// The edit settings item text
         /// </summary>
         private string _editSettingsItemText;
+        private bool _isGettingTags;
 
         /// <summary>
         /// The settings favorites source
@@ -503,6 +504,19 @@ namespace VelriBex.Core.ViewModels
             {
                 _editSettingsItemText = value;
                 OnPropertyChanged(nameof(EditSettingsItemText));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the settings tab is fetching the push tags.
+        /// </summary>
+        public bool IsGettingTags
+        {
+            get => _isGettingTags;
+            set
+            {
+                _isGettingTags = value;
+                OnPropertyChanged(nameof(IsGettingTags));
             }
         }
 
@@ -2018,6 +2032,7 @@ namespace VelriBex.Core.ViewModels
                 if (Preferences.Get("HAS_LOGGED_ON_KEY", false))
                 {
                     IsEmptyProfile = false;
+                    IsGettingTags = true;
                     Task.Run(async () =>
                     {
 
@@ -2044,6 +2059,7 @@ namespace VelriBex.Core.ViewModels
 
                             IEnumerable<PushEnabledFavorite> test = settingsFavorites.DistinctBy(x => x.Favorite.Id);
                             SettingsFavoritesSource = new ObservableCollection<PushEnabledFavorite>(test);
+                            IsGettingTags = false;
                         }
                    
                     });

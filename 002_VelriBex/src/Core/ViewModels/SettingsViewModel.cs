@@ -22,14 +22,14 @@ namespace VelriBex.Core.ViewModels
 
         private ObservableCollection<PushEnabledFavorite> _settingsFavoritesSource;
 
-        public string EditItemText
+        public string EditSettingsItemText
         {
             get => _editItemText;
 
             set
             {
                 _editItemText = value;
-                OnPropertyChanged(nameof(EditItemText));
+                OnPropertyChanged(nameof(EditSettingsItemText));
             }
         }
 
@@ -85,7 +85,7 @@ namespace VelriBex.Core.ViewModels
             // not dismissed in this branch.
             if (Preferences.Get("HAS_LOGGED_ON_KEY", false))
             {
-                EditItemText = string.Empty;
+                EditSettingsItemText = string.Empty;
                 IsEmptyProfile = false;
                 IsGettingTags = true;
 
@@ -135,7 +135,7 @@ namespace VelriBex.Core.ViewModels
             else
             {
                 IsEmptyProfile = true;
-                EditItemText = "Inloggen";
+                EditSettingsItemText = "Inloggen";
             }
         }
         
