@@ -363,7 +363,7 @@ namespace VelriBex.Droid.Services
         }
 
         /// <summary>
-        /// option1 maps to Camera, option2 to Library and the neutral button to Cancel, whatever
+        /// option1 maps to TakePhoto, option2 to PickPhoto and the neutral button to Other, whatever
         /// texts the caller passes.
         /// </summary>
         public Task<CameraOptions> OpenCameraOptionsChooser(string title, string message, string option1, string option2,
@@ -389,19 +389,19 @@ namespace VelriBex.Droid.Services
 
             option1Button.Click += (sender, e) =>
             {
-                tcs.SetResult(CameraOptions.Camera);
+                tcs.SetResult(CameraOptions.TakePhoto);
                 inputDialog.Dismiss();
             };
 
             option2Button.Click += (sender, e) =>
             {
-                tcs.SetResult(CameraOptions.Library);
+                tcs.SetResult(CameraOptions.PickPhoto);
                 inputDialog.Dismiss();
             };
 
             cancelOptionButton.Click += (sender, e) =>
             {
-                tcs.SetResult(CameraOptions.Cancel);
+                tcs.SetResult(CameraOptions.Other);
                 inputDialog.Dismiss();
             };
 

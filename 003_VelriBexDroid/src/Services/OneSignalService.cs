@@ -39,10 +39,10 @@ namespace VelriBex.Droid.Services
                     string type = string.Empty;
                     switch (item.Type)
                     {
-                        case FavType.Club:
+                        case FavType.Team:
                             type = "3";
                             break;
-                        case FavType.Team:
+                        case FavType.Club:
                             type = "2";
                             break;
                         case FavType.Reeks:
