@@ -55,6 +55,7 @@ namespace VelriBex.StandInPhone
         int _openedShown;
         int _crashesShown;
         bool _quit;
+        bool _closed;
 
         Phone(PhoneOptions options)
         {
@@ -115,8 +116,9 @@ namespace VelriBex.StandInPhone
                 Quit();
                 return Screen = "(de telefoon staat uit)";
             }
-            string message = null;
-            Guarded(() => message = Handle(input));
+            string message = "de app is gesloten";
+            if (!_closed)
+                Guarded(() => message = Handle(input));
             Screen = Show(message);
             return Screen;
         }
@@ -129,12 +131,16 @@ namespace VelriBex.StandInPhone
             _quit = true;
             try
             {
-                _ui.Invoke(() =>
+                if (!_closed)
                 {
-                    _activity.PerformPause();
-                    _activity.PerformStop();
-                });
-                WaitIdle();
+                    _closed = true;
+                    Guarded(() =>
+                    {
+                        _activity.PerformPause();
+                        _activity.PerformStop();
+                    });
+                    WaitIdle();
+                }
             }
             finally
             {
@@ -388,13 +394,24 @@ namespace VelriBex.StandInPhone
                 var posted = _ui.Posted;
                 Guarded(() =>
                 {
-                    if (Application.Current?.MainPage != null)
+                    if (!_closed && Application.Current?.MainPage != null)
                         Platform.RenderPage(Application.Current.MainPage, _activity);
                 });
                 // Rendering may start work of its own (Appearing, new renderers): wait for that too.
                 Thread.Sleep(30);
                 if (_ui.Posted - posted <= 1 && HttpWatch.InFlight == 0)
                     break;
+            }
+            if (!_closed && _activity.IsFinishing)
+            {
+                // The app finished its activity: Android takes it off the screen.
+                _closed = true;
+                Guarded(() =>
+                {
+                    _activity.PerformPause();
+                    _activity.PerformStop();
+                });
+                WaitIdle();
             }
             try
             {
@@ -427,9 +444,16 @@ namespace VelriBex.StandInPhone
             var lines = new List<string>();
             if (message != null)
                 lines.Add("! " + message);
-            var reader = Read();
-            WatchPickers(reader.Targets);
-            lines.AddRange(reader.Lines);
+            if (_closed)
+            {
+                lines.Add("== (app gesloten) ==");
+            }
+            else
+            {
+                var reader = Read();
+                WatchPickers(reader.Targets);
+                lines.AddRange(reader.Lines);
+            }
             if (_openPicker != null)
                 lines.Add("(datumkiezer open: " + _openPicker.Date.ToString("yyyy-MM-dd") + "; date <jjjj-mm-dd> of back)");
             var dialog = TopDialog();
@@ -465,12 +489,18 @@ namespace VelriBex.StandInPhone
                 if (view.Visibility != AViewStates.Visible)
                     continue;
                 if (view is AEditText edit)
-                    yield return "| " + edit.Hint + ": {" + edit.Text + "}";
+                    yield return "| " + edit.Hint + ": {" + edit.Text + "}" + (IsRed(edit.CurrentTextColor) ? " (rood)" : "");
                 else if (!string.IsNullOrEmpty(view.Text))
                     yield return "| " + view.Text;
             }
             yield return "| " + string.Join(" ", dialog.Buttons.Select(b => "[" + b.Text + "]"));
             yield return "+--";
+        }
+
+        /// <summary>A field the app marked wrong by colouring its text red.</summary>
+        static bool IsRed(Android.Graphics.Color? color)
+        {
+            return color is Android.Graphics.Color c && c.R > 200 && c.G < 80 && c.B < 80;
         }
 
         static string Describe(Exception ex)

@@ -33,6 +33,7 @@ namespace VelriBex.StandInPhone
 
         string _lastText;
         Target _row;
+        View _overlay;
 
         public List<string> Read(Application app)
         {
@@ -85,14 +86,16 @@ namespace VelriBex.StandInPhone
                 lines.Add(tabs);
             var chrome = Targets.ToList();
             Targets.Clear();
+            // An item with neither text nor icon shows nothing.
+            toolbar.RemoveAll(t => string.IsNullOrEmpty(t.Text) && t.IconImageSource == null);
             if (toolbar.Count > 0)
             {
-                lines.Add("toolbar: " + string.Join(" ", toolbar.Select(t => "[" + t.Text + "]")));
+                lines.Add("toolbar: " + string.Join(" ", toolbar.Select(t => "[" + ToolbarText(t) + "]")));
                 var items = new List<Target>();
                 foreach (var item in toolbar)
                 {
                     var captured = item;
-                    items.Add(new Target { Kind = "toolbar", Text = item.Text, Element = item, Press = () => ((IMenuItemController)captured).Activate() });
+                    items.Add(new Target { Kind = "toolbar", Text = ToolbarText(item), Element = item, Press = () => ((IMenuItemController)captured).Activate() });
                 }
                 chrome.InsertRange(0, items);
             }
@@ -106,6 +109,11 @@ namespace VelriBex.StandInPhone
             // The page's own content is matched before the bars around it.
             Targets.AddRange(chrome);
             return lines;
+        }
+
+        static string ToolbarText(ToolbarItem item)
+        {
+            return !string.IsNullOrEmpty(item.Text) ? item.Text : "img:" + ImageName(item.IconImageSource, item.AutomationId);
         }
 
         string ReadTabs(MultiPage<Page> multi)
@@ -137,7 +145,7 @@ namespace VelriBex.StandInPhone
                 var text = string.Join(" ", inner).Trim();
                 var view = (View)element;
                 Targets.Insert(start, new Target { Kind = "tap", Text = StripMarks(text), Element = element, Press = () => SendTap(view) });
-                return inner.Select(l => l.StartsWith("<") ? l : "<" + l + ">").ToList();
+                return inner.Select(l => "<" + l + ">").ToList();
             }
             return VisitOwn(element, inTap || tappable);
         }
@@ -178,7 +186,7 @@ namespace VelriBex.StandInPhone
                 case ImageButton imageButton:
                     {
                         var name = ImageName(imageButton.Source, imageButton.AutomationId);
-                        Targets.Add(new Target { Kind = "button", Text = name, Element = imageButton, Press = () => ((IButtonController)imageButton).SendClicked() });
+                        Targets.Add(new Target { Kind = "button", Text = "img:" + name, Element = imageButton, Press = () => ((IButtonController)imageButton).SendClicked() });
                         lines.Add("[img:" + name + "]");
                         break;
                     }
@@ -189,9 +197,9 @@ namespace VelriBex.StandInPhone
                             break;
                         var name = ImageName(image.Source, image.AutomationId);
                         if (own)
-                            Targets.Add(new Target { Kind = "tap", Text = name, Element = image, Press = () => SendTap(image) });
+                            Targets.Add(new Target { Kind = "tap", Text = "img:" + name, Element = image, Press = () => SendTap(image) });
                         else
-                            AddTapTarget(image, name, inTap);
+                            AddTapTarget(image, "img:" + name, inTap);
                         lines.Add(own ? "<img:" + name + ">" : "img:" + name);
                         break;
                     }
@@ -236,12 +244,35 @@ namespace VelriBex.StandInPhone
                     break;
                 case Grid grid:
                     {
-                        var rows = grid.Children
-                            .Select((c, i) => new { c, i, row = Grid.GetRow(c), col = Grid.GetColumn(c) })
-                            .OrderBy(x => x.row).ThenBy(x => x.col).ThenBy(x => x.i)
-                            .GroupBy(x => x.row);
-                        foreach (var row in rows)
-                            lines.AddRange(Merge(row.Select(x => Visit(x.c, inTap)).ToList()));
+                        var kids = grid.Children
+                            .Select((c, i) => new { c, i, row = Grid.GetRow(c), col = Grid.GetColumn(c), rows = Math.Max(1, Grid.GetRowSpan(c)), cols = Math.Max(1, Grid.GetColumnSpan(c)) })
+                            .ToList();
+                        // An empty tappable view laid over other cells (declared after them, so on
+                        // top) takes the taps on what it covers.
+                        var overlays = kids.Where(k => k.c.IsVisible && IsEmpty(k.c) && k.c.GestureRecognizers.OfType<TapGestureRecognizer>().Any()).ToList();
+                        foreach (var row in kids.Except(overlays).OrderBy(x => x.row).ThenBy(x => x.col).ThenBy(x => x.i).GroupBy(x => x.row))
+                        {
+                            var covered = false;
+                            var parts = new List<List<string>>();
+                            foreach (var k in row)
+                            {
+                                var overlay = overlays.LastOrDefault(o => o.i > k.i && o.row < k.row + k.rows && k.row < o.row + o.rows && o.col < k.col + k.cols && k.col < o.col + o.cols);
+                                var saved = _overlay;
+                                _overlay = overlay == null ? _overlay : overlay.c;
+                                var start = Targets.Count;
+                                parts.Add(Visit(k.c, inTap || overlay != null));
+                                _overlay = saved;
+                                if (overlay != null && parts[parts.Count - 1].Count > 0)
+                                {
+                                    covered = true;
+                                    var owner = overlay.c;
+                                    var text = StripMarks(string.Join(" ", parts[parts.Count - 1]));
+                                    Targets.Insert(start, new Target { Kind = "tap", Text = text, Element = owner, Press = () => SendTap(owner) });
+                                }
+                            }
+                            var merged = Merge(parts);
+                            lines.AddRange(covered ? merged.Select(l => "<" + l + ">") : merged);
+                        }
                         break;
                     }
                 case StackLayout stack when stack.Orientation == StackOrientation.Horizontal:
@@ -384,8 +415,17 @@ namespace VelriBex.StandInPhone
                 Targets.Add(new Target { Kind = "tap", Text = text, Element = owner, Press = () => SendTap(owner) });
         }
 
-        static View TapOwner(Element element)
+        static bool IsEmpty(View view)
         {
+            return view is ContentView content && content.Content == null
+                || view is BoxView
+                || view is Layout<View> layout && layout.Children.Count == 0;
+        }
+
+        View TapOwner(Element element)
+        {
+            if (_overlay != null)
+                return _overlay;
             for (var e = element; e != null && !(e is Page); e = e.Parent)
             {
                 if (e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
