@@ -22,7 +22,7 @@ namespace LeagueServer
 {
     public static class Program
     {
-        public const string DefaultUrl = "http://127.0.0.1:5080";
+        public static readonly string DefaultUrl = Environment.GetEnvironmentVariable("VELRIBEX_SERVER") ?? "http://127.0.0.1:5080";
 
         public static async Task Main(string[] args)
         {

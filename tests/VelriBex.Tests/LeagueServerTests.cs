@@ -18,7 +18,7 @@ namespace VelriBex.Tests
     /// </summary>
     public static class LeagueServerFixture
     {
-        public const string Url = "http://127.0.0.1:5080";
+        public static readonly string Url = Core.Constants.ApiResources.ServerUrl;
 
         private static readonly Lazy<Task<WebApplication>> Server = new Lazy<Task<WebApplication>>(() =>
             LeagueServer.Program.StartAsync(Url, NewFolder()));
@@ -35,11 +35,11 @@ namespace VelriBex.Tests
 
         private static string Basic(string value) => "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(value));
 
-        private static async Task<(HttpStatusCode Status, string Body)> Send(HttpMethod method, string path, string auth, string json = null, string url = LeagueServerFixture.Url)
+        private static async Task<(HttpStatusCode Status, string Body)> Send(HttpMethod method, string path, string auth, string json = null, string url = null)
         {
             await LeagueServerFixture.Started;
             using var client = new HttpClient();
-            var request = new HttpRequestMessage(method, url + path);
+            var request = new HttpRequestMessage(method, (url ?? LeagueServerFixture.Url) + path);
             if (auth != null) request.Headers.TryAddWithoutValidation("Authorization", auth);
             if (json != null) request.Content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await client.SendAsync(request);
@@ -76,7 +76,7 @@ namespace VelriBex.Tests
         [Fact]
         public async Task Register_CreatesLinkedAccountThatSurvivesARestart()
         {
-            const string url = "http://127.0.0.1:5081";
+            var url = new UriBuilder(LeagueServerFixture.Url) { Port = new Uri(LeagueServerFixture.Url).Port + 1 }.Uri.ToString().TrimEnd('/');
             var folder = LeagueServerFixture.NewFolder();
             var user = Basic("lotte@example.be:sterk:" + Token);
             var body = "{\"userName\":\"lotte@example.be\",\"email\":\"lotte@example.be\",\"password\":\"sterk\",\"lastName\":\"Claes\",\"firstName\":\"Lotte\",\"relationNr\":\"100567\"}";

@@ -7,9 +7,10 @@ namespace VelriBex.Core
             public const string ClientTokenKey = "YOUR_CLIENT_TOKEN";
 
             // The league/account API (its URL must contain "bridator", see AuthenticationEnricher)
-            // and the CMS, both served by the stand-in server on this machine.
-            public const string LeagueApiBaseUrl = "http://127.0.0.1:5080/bridator/api/";
-            public const string CmsApiBaseUrl = "http://127.0.0.1:5080/cms/api/";
+            // and the CMS, both served by the stand-in server on this machine (setting VELRIBEX_SERVER).
+            public static readonly string ServerUrl = System.Environment.GetEnvironmentVariable("VELRIBEX_SERVER") ?? "http://127.0.0.1:5080";
+            public static readonly string LeagueApiBaseUrl = ServerUrl + "/bridator/api/";
+            public static readonly string CmsApiBaseUrl = ServerUrl + "/cms/api/";
 
             public const string BlogApiUsername = "YOUR_BLOG_API_USERNAME";
             public const string BlogApiPassword = "YOUR_BLOG_API_PASSWORD";
