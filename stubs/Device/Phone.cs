@@ -13,7 +13,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using System.Threading;
 using Android.StandIn;
 using VelriBex.Droid;
@@ -38,14 +37,12 @@ namespace VelriBex.StandInPhone
 
         /// <summary>Device.RuntimePlatform the app sees: "Android", or "iOS" for the iOS-only views.</summary>
         public string Platform { get; set; } = "Android";
-
-        /// <summary>The longest wait for the app to become idle after an input.</summary>
-        public TimeSpan IdleTimeout { get; set; } = TimeSpan.FromSeconds(15);
     }
 
     public sealed class Phone
     {
         const int QuietMs = 300;
+        static readonly TimeSpan IdleTimeout = TimeSpan.FromSeconds(15);
 
         readonly PhoneOptions _options;
         readonly UiThread _ui = new UiThread();
@@ -64,9 +61,6 @@ namespace VelriBex.StandInPhone
 
         /// <summary>The screen as printed after the last input.</summary>
         public string Screen { get; private set; }
-
-        /// <summary>The activity the phone started.</summary>
-        public MainActivity Activity => _activity;
 
         /// <summary>
         /// Switches the phone on and starts the app: MainActivity created, started and resumed on the
@@ -233,7 +227,7 @@ namespace VelriBex.StandInPhone
                         return null;
                     }
                 default:
-                    return "onbekende invoer '" + input + "'";
+                    return "onbekende invoer '" + input + "' (help geeft de lijst)";
             }
         }
 
@@ -426,7 +420,7 @@ namespace VelriBex.StandInPhone
         void WaitIdle()
         {
             var clock = Stopwatch.StartNew();
-            while (clock.Elapsed < _options.IdleTimeout)
+            while (clock.Elapsed < IdleTimeout)
             {
                 var quiet = _ui.QuietMs;
                 // Work still under way (an async method not finished) is waited for while it may

@@ -1,13 +1,11 @@
 // Part of the stand-in phone: reads the Forms screen as text (what a user sees on the phone) and
 // collects what can be pressed or typed on it, so an input can be matched against what is shown.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
-using System.Windows.Input;
 using Xamarin.Forms;
 
 namespace VelriBex.StandInPhone
@@ -15,7 +13,7 @@ namespace VelriBex.StandInPhone
     /// <summary>Something on the screen an input can reach.</summary>
     public class Target
     {
-        public string Kind;          // button, tap, row, tab, toolbar, entry, switch, date, segment, dialog, list, carousel
+        public string Kind;          // button, tap, row, tab, toolbar, entry, switch, date, segment, list, carousel
         public string Text;          // the text it is matched by
         public object Element;
         public Action Press;         // tap it
@@ -28,7 +26,6 @@ namespace VelriBex.StandInPhone
         const int RowCap = 40;
 
         public List<Target> Targets { get; } = new List<Target>();
-        public List<Page> Chain { get; } = new List<Page>();
         public List<string> Lines { get; } = new List<string>();
 
         string _lastText;
@@ -38,7 +35,6 @@ namespace VelriBex.StandInPhone
         public List<string> Read(Application app)
         {
             Targets.Clear();
-            Chain.Clear();
             Lines.Clear();
             var lines = Lines;
             var root = app?.MainPage;
@@ -50,11 +46,12 @@ namespace VelriBex.StandInPhone
             var modals = root.Navigation.ModalStack;
             Page page = modals.Count > 0 ? modals[modals.Count - 1] : root;
             NavigationPage nav = null;
+            var chain = new List<Page>();
             var toolbar = new List<ToolbarItem>();
             string tabs = null;
             while (page != null)
             {
-                Chain.Add(page);
+                chain.Add(page);
                 toolbar.AddRange(page.ToolbarItems);
                 if (page is NavigationPage np)
                 {
@@ -76,8 +73,8 @@ namespace VelriBex.StandInPhone
                 }
             }
 
-            var types = string.Join(" > ", Chain.Where(p => !(p is NavigationPage)).Select(p => p.GetType().Name));
-            var barPage = nav == null ? null : Chain[Chain.IndexOf(nav) + 1 < Chain.Count ? Chain.IndexOf(nav) + 1 : Chain.Count - 1];
+            var types = string.Join(" > ", chain.Where(p => !(p is NavigationPage)).Select(p => p.GetType().Name));
+            var barPage = nav == null ? null : chain[chain.IndexOf(nav) + 1 < chain.Count ? chain.IndexOf(nav) + 1 : chain.Count - 1];
             if (barPage != null && NavigationPage.GetHasNavigationBar(barPage))
                 lines.Add("== " + (string.IsNullOrEmpty(barPage.Title) ? "(geen titel)" : barPage.Title) + " ==  [" + types + "]");
             else
@@ -101,7 +98,7 @@ namespace VelriBex.StandInPhone
             }
 
             _lastText = null;
-            var top = Chain[Chain.Count - 1];
+            var top = chain[chain.Count - 1];
             if (top is ContentPage cp)
                 lines.AddRange(Visit(cp.Content, false).Select(l => "  " + l));
             else if (!(top is MultiPage<Page>) && !(top is NavigationPage))
