@@ -1,8 +1,9 @@
 // Part of the stand-in phone: reads the app's own controls (001 Controls) as the phone shows them:
-// the calendar carousel's shown page (through its Android renderer), the article web view's text,
+// the calendar carousel's shown page (through its Android renderer), the article web view's text, images and links,
 // and the iOS segmented control.
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using VelriBex.Controls;
 using VelriBex.Droid.CarouselViewImpl;
 using Xamarin.Forms;
@@ -32,7 +33,16 @@ namespace VelriBex.StandInPhone
                         var renderer = Platform.GetRenderer(web) as Xamarin.Forms.Platform.Android.IVisualElementRenderer;
                         var native = FindWebView(renderer?.View);
                         if (native != null)
+                        {
                             lines.AddRange(native.Text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0));
+                            // The page's images by the source it loads them from, and its links (tap <href>).
+                            lines.AddRange(Regex.Matches(native.Data ?? "", @"<img\b[^>]*\bsrc=""([^""]*)""").Select(m => "img:" + m.Groups[1].Value));
+                            foreach (var link in native.Links)
+                            {
+                                lines.Add("<" + link + ">");
+                                Targets.Add(new Target { Kind = "tap", Text = link, Element = native, Press = () => native.FollowLink(link) });
+                            }
+                        }
                         else
                             lines.AddRange(HtmlToLines(web.WebviewSource));
                         return true;

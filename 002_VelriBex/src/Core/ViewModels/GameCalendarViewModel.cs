@@ -2528,6 +2528,8 @@ namespace VelriBex.Core.ViewModels
                     {
                         BlogListSource = new ObservableCollection<ApiItem>(FillApiLists(ApiItemType.Blog));
                         _isBlogFilterActive = false;
+                        // The restored list is the first page again, so "MEER NIEUWS" goes on from page 2.
+                        _currentPage = 1;
                         MoreNewsButtonVisible = true;
                         FilterIconSource = "filterempty.png";
                         Logger.Log("Blog list count after message refresh: " + BlogListSource.Count.ToString());
@@ -2837,6 +2839,7 @@ namespace VelriBex.Core.ViewModels
                     _blogList.Clear();
                     dynamic responseItems = await APIService.Execute(string.Empty, APIMethods.GetBlogItems);
                     _blogList = new ObservableCollection<BlogItem>(responseItems);
+                    _currentPage = 1;
                     BlogListSource = new ObservableCollection<ApiItem>(FillApiLists(ApiItemType.Blog));
                     IsRefreshingBlogList = false;
                 });
