@@ -326,7 +326,7 @@ namespace VelriBex.StandInPhone
             if (picker == null)
                 return "geen datumkiezer op het scherm";
             // As the platform's picker dialog: the picker has focus while the date is set, then loses it.
-            ((IElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedProperty, true);
+            ((IElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
             picker.Date = date;
             ClosePicker(picker);
             return null;
@@ -334,7 +334,7 @@ namespace VelriBex.StandInPhone
 
         void ClosePicker(DatePicker picker)
         {
-            ((IElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedProperty, false);
+            ((IElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
             _openPicker = null;
         }
 
@@ -352,7 +352,7 @@ namespace VelriBex.StandInPhone
                         ClosePicker(picker);
                         return;
                     }
-                    ((IElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedProperty, true);
+                    ((IElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
                     _openPicker = picker;
                     e.Result = true;
                 };

@@ -106,6 +106,7 @@ namespace VelriBex.Controls
             // Any ChangeSelectedTabPageMessage sent with the "Refresh Blog" key switches the tab,
             // whatever tab it names.
             MessagingCenter.Subscribe<ChangeSelectedTabPageMessage>(this, "Refresh Blog", (args) => OnPageSelected(args));
+            CurrentPageChanged += MainTabbedPage_CurrentPageChanged;
         }
 
         /// <summary>
@@ -141,6 +142,14 @@ namespace VelriBex.Controls
             }
         }
 
+        // The start tab's message comes before the binding context: once it is there, the tab shown
+        // is reported (and the title, bound two-way, survives the Title set above).
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            MainTabbedPage_CurrentPageChanged(this, EventArgs.Empty);
+        }
+
         /// <summary>
         /// Two-way binding lets a view model supply the command that receives the selected menu
         /// item.
@@ -156,8 +165,8 @@ namespace VelriBex.Controls
         }
 
         /// <summary>
-        /// Maps the visible page type to a menu item for the command. It runs only where it is
-        /// attached to CurrentPageChanged, and pages matching no branch report nothing.
+        /// Maps the visible page type to a menu item for the command (attached to CurrentPageChanged);
+        /// pages matching no branch report nothing.
         /// </summary>
         void MainTabbedPage_CurrentPageChanged(object sender, EventArgs e)
         {
@@ -183,8 +192,7 @@ namespace VelriBex.Controls
             }
             else if (CurrentPage is ProfileView)
             {
-                // The profile tab reports Uitslagen, not a profile item.
-                CurrentPageChangedCommand?.Execute(MenuItemsEnum.Uitslagen);
+                CurrentPageChangedCommand?.Execute(MenuItemsEnum.Profiel);
             }
             else if (CurrentPage is SettingsView)
             {

@@ -50,7 +50,21 @@ namespace Android.Widget
 
         public IKeyListener KeyListener { get; set; }
 
-        public InputTypes InputType { get; set; }
+        private InputTypes _inputType;
+
+        /// <summary>
+        /// A number class brings the digits key listener with it, as on Android (no sign, no decimals).
+        /// </summary>
+        public InputTypes InputType
+        {
+            get => _inputType;
+            set
+            {
+                _inputType = value;
+                if (value == InputTypes.ClassNumber)
+                    KeyListener = DigitsKeyListener.GetInstance("0123456789");
+            }
+        }
 
         public Color? CurrentTextColor { get; private set; }
 

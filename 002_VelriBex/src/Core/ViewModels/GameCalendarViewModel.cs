@@ -1254,7 +1254,7 @@ namespace VelriBex.Core.ViewModels
         public GameCalendarViewModel(ObservableCollection<Favorite> selectedFavorites, ObservableCollection<Club> clubs, ObservableCollection<Pool> pools, ObservableCollection<Game> gamesSource, ObservableCollection<Game> resultsSource, ObservableCollection<Favorite> allFavorites, Dictionary<string, Club> addedFavoriteClubs, Dictionary<string, ObservableCollection<Favorite>> fetchedClubFavorites, ObservableCollection<BlogItem> blogList, ObservableCollection<EventItem> agendaItems, MenuItemsEnum startUpTab, UserInfo user)
         {
             Logger.Log("MAIN VIEW MODEL: INIT");
-            GameSelectedCommand = new Command<Game>(async (game) => await ClubSelected(game));
+            GameSelectedCommand = new CustomCommand<Game>(async (game) => await ClubSelected(game));
             CarouselItemChangedCommand = new Command<CarouselItemChangedParameterModel>(CarouselItemChanged);
             PreviousCommand = new Command(Previous);
             NextCommand = new Command(Next);

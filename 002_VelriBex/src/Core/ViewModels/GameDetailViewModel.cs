@@ -268,8 +268,9 @@ namespace VelriBex.Core.ViewModels
 
                                 // A new collection is assigned, not the existing one changed in
                                 // place. Setting the property raises the change event, so bound
-                                // views rebuild with the updated result.
+                                // views rebuild with the updated result; the view binds Game.
                                 GamesSource = new ObservableCollection<Game>(newGamesList);
+                                OnPropertyChanged(nameof(Game));
                                 // Other screens subscribed to "Entered result" receive the edited
                                 // game and can refresh their own copy.
                                 MessagingCenter.Send(new ResultEnteredMessage()
@@ -278,7 +279,7 @@ namespace VelriBex.Core.ViewModels
                                 // has been updated. Each id gets a single-digit prefix, "3", "2"
                                 // or "6", depending on the target type.
                                 await APIService.SendPush("3"+_game.FirstTeamDetailId,"3"+_game.FirstTeamDetailId, score);
-                                await APIService.SendPush("3"+_game.FirstTeamDetailId,"3"+_game.SecondTeamDetailId, score);
+                                await APIService.SendPush("3"+_game.SecondTeamDetailId,"3"+_game.SecondTeamDetailId, score);
                                 await APIService.SendPush("2"+_homeClub.Id, "2"+_homeClub.Id, score);
                                 await APIService.SendPush("2"+_awayClub.Id, "2"+_awayClub.Id, score);
                                 await APIService.SendPush("6" + _gamePool.Id, "6" + _gamePool.Id, score);
