@@ -185,6 +185,8 @@ namespace VelriBex.StandInPhone
                     }
                     _activity.OnBackPressed();
                     return null;
+                case "up":
+                    return dialog != null ? Blocked(dialog) : Up();
                 case "swipe":
                     return dialog != null ? Blocked(dialog) : Swipe(rest);
                 case "date":
@@ -300,6 +302,17 @@ namespace VelriBex.StandInPhone
                         return found;
                 }
             }
+            return null;
+        }
+
+        /// <summary>The navigation bar's back arrow: pops the shown page, as the bar does (no OnBackButtonPressed).</summary>
+        string Up()
+        {
+            var main = Application.Current?.MainPage;
+            var shown = main == null ? null : main.Navigation.ModalStack.Count > 0 ? main.Navigation.ModalStack.Last() : main;
+            if (!(shown is NavigationPage nav) || nav.StackDepth < 2 || !NavigationPage.GetHasBackButton(nav.CurrentPage))
+                return "geen pijl terug in de balk";
+            nav.PopAsync();
             return null;
         }
 

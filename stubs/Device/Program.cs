@@ -12,6 +12,7 @@ Inputs, one a line:
   tap <text>             a button, tappable text or image, list row, tab, toolbar item or dialog button
   type <field>=<text>    into the entry with that placeholder (or the label before it), or a dialog field
   back                   the hardware back key
+  up                     the navigation bar's back arrow
   swipe left|right       the calendar carousel (left: next page)
   date <yyyy-mm-dd>      pick a date in the open (else the visible) date picker
   toggle <text>          the switch next to that text

@@ -163,6 +163,7 @@ namespace VelriBex.Core.ViewModels
                         foreach (var fav in _favoritesToShow)
                         {
                             fav.IsSelected = false;
+                            fav.HasEyeSelected = false;
                             i.Add(fav);
                         }
 
@@ -176,6 +177,7 @@ namespace VelriBex.Core.ViewModels
                         foreach (var fav in _favoritesToShow)
                         {
                             fav.IsSelected = true;
+                            fav.HasEyeSelected = true;
                             i.Add(fav);
                         }
 

@@ -225,8 +225,9 @@ namespace VelriBex.Core.ViewModels
                     }
 
                     // This path rebuilds the picked list directly instead of calling RefreshList,
-                    // so top favourites stay visible after a pick.
+                    // so top favourites stay visible after a pick; rebuilding them redraws IsSelected.
                     PickedFavoritesSource = new ObservableCollection<Favorite>(_favoritesToPass);
+                    TopFavoritesSource = new ObservableCollection<Favorite>(TopFavoritesSource);
                     ImageVisible = false;
                 });
             }
@@ -238,6 +239,9 @@ namespace VelriBex.Core.ViewModels
             {
                 return new CustomCommand<Favorite>(async (obj) =>
                 {
+                    // Only a club row (the one with the ">") opens its teams; a pool has none.
+                    if (obj.Type != FavType.Club) return;
+
                     Dialog.DisplayLoader("Teams ophalen...", true);
 
                     Club client = null;

@@ -1605,6 +1605,8 @@ namespace VelriBex.Core.ViewModels
             _user.Weight = !string.IsNullOrEmpty(obj.Profile.Weight) ? int.Parse(obj.Profile.Weight) : 0;
             _user.Length = !string.IsNullOrEmpty(obj.Profile.Length) ? int.Parse(obj.Profile.Length) : 0;
             _user.Email = obj.Profile.Email.CheckNull();
+            _user.Firstname = obj.Profile.Prename;
+            _user.Lastname = obj.Profile.Surname;
             _user.Username = string.IsNullOrEmpty(obj.Profile.Prename) || string.IsNullOrEmpty(obj.Profile.Surname)
                           ?"Geen informatie gevonden."
                           : obj.Profile.Prename + " " + obj.Profile.Surname;
@@ -1616,6 +1618,7 @@ namespace VelriBex.Core.ViewModels
             Dialog.DisplayLoader("Registreren...", true);
             var user = await APIService.GetUser();
             if (user != null) {
+                _user = user;
                 Preferences.Set("HAS_LOGGED_ON_KEY", true);
                 Preferences.Set("EMAIL_KEY", obj?.Profile?.Email);
                 Preferences.Set("PASSWORD_KEY", obj?.Profile?.Password);

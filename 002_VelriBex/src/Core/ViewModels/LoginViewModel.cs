@@ -309,7 +309,8 @@ namespace VelriBex.Core.ViewModels
         {
             if (Connectivity.NetworkAccess == NetworkAccess.Internet)
             {
-                await Navigation.NavigateModalTo("RegisterViewModel", false);
+                // Opened after a skip, the registration logs the guest in ("Register after skip").
+                await Navigation.NavigateModalTo("RegisterViewModel", _fromSkip);
             }
             else
             {

@@ -337,9 +337,11 @@ namespace VelriBex.Core.ViewModels
                 ? "Geen informatie gevonden."
                 : obj.Profile.Prename + " " + obj.Profile.Surname;
 
-            _user.Weight = obj.Profile.Weight != null ? int.Parse(obj.Profile.Weight) : 0;
-            _user.Length = obj.Profile.Length != null ? int.Parse(obj.Profile.Length) : 0;
+            _user.Weight = !string.IsNullOrEmpty(obj.Profile.Weight) ? int.Parse(obj.Profile.Weight) : 0;
+            _user.Length = !string.IsNullOrEmpty(obj.Profile.Length) ? int.Parse(obj.Profile.Length) : 0;
             _user.Email = obj.Profile.Email.CheckNull();
+            _user.Firstname = obj.Profile.Prename;
+            _user.Lastname = obj.Profile.Surname;
             _user.Username = string.IsNullOrEmpty(obj.Profile.Prename) || string.IsNullOrEmpty(obj.Profile.Surname)
                 ? "Geen informatie gevonden."
                 : obj.Profile.Prename + " " + obj.Profile.Surname;

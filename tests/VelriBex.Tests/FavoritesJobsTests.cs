@@ -1,0 +1,236 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Text.Json.Nodes;
+using VelriBex.StandInPhone;
+using Xunit;
+
+namespace VelriBex.Tests
+{
+    /// <summary>Fresh accounts on the shared test server, and what it stores for them.</summary>
+    public static class JobAccounts
+    {
+        private static HttpRequestMessage Request(HttpMethod method, string path, string credentials, string json = null)
+        {
+            LeagueServerFixture.Started.GetAwaiter().GetResult();
+            var request = new HttpRequestMessage(method, LeagueServerFixture.Url + "/bridator/api/" + path);
+            request.Headers.TryAddWithoutValidation("Authorization", "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(credentials + ":YOUR_CLIENT_TOKEN")));
+            if (json != null) request.Content = new StringContent(json, Encoding.UTF8, "application/json");
+            return request;
+        }
+
+        public static string Send(HttpMethod method, string path, string credentials, string json = null)
+        {
+            using var client = new HttpClient();
+            return client.Send(Request(method, path, credentials, json)).Content.ReadAsStringAsync().GetAwaiter().GetResult();
+        }
+
+        /// <summary>Registers a new account (password "geheim123") and returns its e-mail.</summary>
+        public static string Register(string firstName = "Test", string lastName = "Lid")
+        {
+            var email = "job" + Guid.NewGuid().ToString("N").Substring(0, 10) + "@example.be";
+            var body = new JsonObject { ["userName"] = email, ["email"] = email, ["password"] = "geheim123", ["lastName"] = lastName, ["firstName"] = firstName };
+            Assert.Contains("OK", Send(HttpMethod.Post, "account/register", ":", body.ToJsonString()));
+            return email;
+        }
+
+        public static JsonNode Account(string email) => JsonNode.Parse(Send(HttpMethod.Get, "account", email + ":geheim123"));
+    }
+
+    [Collection("Phone data")]
+    public class FavoritesJobsTests
+    {
+        private static Phone Guest()
+        {
+            var phone = TestPhone.Start();
+            phone.Do("tap Ik kies ervoor om niet te registreren");
+            return phone;
+        }
+
+        [Fact]
+        public void Job1_SearchNeedsThreeLettersAndAHit_StarsAClubAndThePoolShortcuts()
+        {
+            var phone = Guest();
+            try
+            {
+                Assert.Contains("<img:CircleFilled  Top Division Men 2A>", phone.Screen);
+                Assert.Contains("<img:Circle  Top Division Men 2A>", phone.Do("tap Top Division Men 2A"));
+
+                Assert.DoesNotContain("Sporting Heverzele", phone.Do("type Zoek=Sp"));
+                Assert.Contains("- Sporting Heverzele  <img:star>  >", phone.Do("type Zoek=Spor"));
+                Assert.Contains("- Sporting Heverzele  <img:starFilled>  >", phone.Do("tap img:star"));
+                // No hit hides the search list (the picked list shows again).
+                Assert.DoesNotContain("- Sporting Heverzele  <img:star", phone.Do("type Zoek=xyzq"));
+
+                // A pool row has no teams: tapping it stays on the search, with no loader left up.
+                phone.Do("type Zoek=Women");
+                var screen = phone.Do("tap Top Division Women 1");
+                Assert.DoesNotContain("crash", screen);
+                Assert.DoesNotContain("Teams ophalen", screen);
+                Assert.StartsWith("== Favorieten ==  [FavoritesView]", screen);
+            }
+            finally
+            {
+                phone.Quit();
+            }
+        }
+
+        [Fact]
+        public void Job2_PicksTeamsOneByOneOrAll_KlaarBringsThemBackWithTheirGames()
+        {
+            var phone = Guest();
+            try
+            {
+                // Leaving with the bar's arrow drops the picks.
+                phone.Do("type Zoek=Westr");
+                phone.Do("tap BC Westrand");
+                phone.Do("tap BC Westrand HSE A");
+                Assert.Contains("- BC Westrand  <img:star>  >", phone.Do("up"));
+                Assert.DoesNotContain("BC Westrand HSE A", phone.Do("type Zoek="));
+
+                phone.Do("type Zoek=Westr");
+                Assert.Contains("- BC Westrand DSE B", phone.Do("tap BC Westrand"));
+                Assert.Contains("<Voeg alle teams toe  img:starOrange.png>", phone.Do("tap BC Westrand HSE B"));
+                Assert.Contains("- BC Westrand  <img:starOrange>  >", phone.Do("tap Klaar"));
+                var picked = phone.Do("type Zoek=");
+                Assert.Contains("- BC Westrand HSE B  <img:eyeoranje>", picked);
+                Assert.DoesNotContain("BC Westrand DSE A", picked);
+
+                phone.Do("type Zoek=Westr");
+                phone.Do("tap BC Westrand");
+                Assert.Contains("img:starFilled.png", phone.Do("tap Voeg alle teams toe"));
+                phone.Do("tap Klaar");
+                // Teams added all at once load their games like teams picked one by one.
+                Assert.Contains("- BC Westrand DSE A  <img:eyeoranje>", phone.Do("type Zoek="));
+            }
+            finally
+            {
+                phone.Quit();
+            }
+        }
+
+        [Fact]
+        public void Job3_EyeOffKeepsAFavouriteOutOfTheCalendar_DeleteDropsIt()
+        {
+            var email = JobAccounts.Register();
+            var phone = TestPhone.LoggedIn(email);
+            try
+            {
+                phone.Do("tap Kalender");
+                phone.Do("tap img:favoritesIcon.png");
+                foreach (var name in new[] { "Westrand", "Ravelo", "Lommerbeek" })
+                {
+                    phone.Do("type Zoek=" + name);
+                    phone.Do("tap img:star");
+                }
+                phone.Do("type Zoek=");
+                // The first row's delete, then the (new) first row's eye.
+                Assert.DoesNotContain("BC Westrand", phone.Do("tap img:delete"));
+                Assert.Contains("- BC Ravelo  <img:eyeblack>", phone.Do("tap img:eyeoranje"));
+
+                // Today's games: Westrand HSE A v Lommerbeek HSE A is shown, Heverzele v Ravelo is not.
+                var calendar = phone.Do("tap Klaar");
+                Assert.Contains("Basket Lommerbeek HSE A", calendar);
+                Assert.DoesNotContain("BC Ravelo HSE A", calendar);
+                var stored = JobAccounts.Account(email)["favorites"].AsArray().Select(f => (string)f["guid"]).ToList();
+                Assert.Equal(new[] { "CL000101", "CL000103" }, stored);
+            }
+            finally
+            {
+                phone.Quit();
+            }
+        }
+
+        [Fact]
+        public void Job4_KlaarStoresClubsTeamsAndPoolsWithTags_AndTheyComeBackAfterTheNextLogin()
+        {
+            var email = JobAccounts.Register();
+            var phone = TestPhone.LoggedIn(email);
+            try
+            {
+                phone.Do("tap Kalender");
+                phone.Do("tap img:favoritesIcon.png");
+                phone.Do("type Zoek=Lomm");
+                phone.Do("tap img:star");
+                phone.Do("type Zoek=Westr");
+                phone.Do("tap BC Westrand");
+                phone.Do("tap BC Westrand HSE B");
+                phone.Do("tap Klaar");
+                phone.Do("type Zoek=Women");
+                phone.Do("tap img:star");
+                Assert.Contains("[MainTabView > GameCalendarView]", phone.Do("tap Klaar"));
+
+                var expected = "100 CL000103,102 CL000104HSE2,103 PL00TDW1";
+                string Stored() => string.Join(",", JobAccounts.Account(email)["favorites"].AsArray().Select(f => (int)f["entity"] + " " + (string)f["guid"]));
+                Assert.Equal(expected, Stored());
+                var tags = File.ReadAllText(Path.Combine(Xamarin.Essentials.StandInSettings.DataFolder, "onesignal-tags.json"));
+                Assert.Contains("\"2CL000103\"", tags);
+                Assert.Contains("\"3CL000104HSE2\"", tags);
+                Assert.Contains("\"6PL00TDW1\"", tags);
+
+                // Logged in again, the favourites come back with their kinds, so a new save keeps them.
+                phone.Do("tap Profiel");
+                phone.Do("tap Afmelden");
+                phone.Do("type Gebruikersnaam=" + email);
+                phone.Do("type Wachtwoord=geheim123");
+                phone.Do("tap Login");
+                phone.Do("tap Kalender");
+                var picked = phone.Do("tap img:favoritesIcon.png");
+                Assert.Contains("- BC Westrand HSE B  <img:eyeoranje>", picked);
+                phone.Do("tap Klaar");
+                Assert.Equal(expected, Stored());
+            }
+            finally
+            {
+                phone.Quit();
+            }
+        }
+
+        [Fact]
+        public void Job4_ASaveTheServerRefusesGivesTheAlertAndStaysOnTheFavourites()
+        {
+            var email = JobAccounts.Register();
+            var phone = TestPhone.LoggedIn(email);
+            try
+            {
+                JobAccounts.Send(HttpMethod.Post, "account/password", email + ":geheim123", "{\"newPassword\":\"anders99\"}");
+                phone.Do("tap Kalender");
+                phone.Do("tap img:favoritesIcon.png");
+                phone.Do("type Zoek=Lomm");
+                phone.Do("tap img:star");
+                var screen = phone.Do("tap Klaar");
+                Assert.StartsWith("== Favorieten ==  [FavoritesView]", screen);
+                Assert.Contains("| Er liep iets mis met het opslagen van de favorieten!", screen);
+            }
+            finally
+            {
+                phone.Quit();
+            }
+        }
+
+        [Fact]
+        public void Job5_ReopenedFromTheProfile_KlaarSavesAndReturnsToTheProfile()
+        {
+            var email = JobAccounts.Register();
+            var phone = TestPhone.LoggedIn(email);
+            try
+            {
+                phone.Do("tap Profiel");
+                phone.Do("tap Lidnummer Sportbond toevoegen");
+                phone.Do("type Sportbond lidnummer=100890");
+                phone.Do("tap OK");
+                phone.Do("tap Ga naar mijn favorieten");
+                phone.Do("type Zoek=Ravelo");
+                phone.Do("tap img:star");
+                Assert.Contains("[MainTabView > ProfileView]", phone.Do("tap Klaar"));
+                Assert.Equal("CL000101", (string)JobAccounts.Account(email)["favorites"][0]["guid"]);
+            }
+            finally
+            {
+                phone.Quit();
+            }
+        }
+    }
+}
