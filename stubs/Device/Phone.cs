@@ -438,9 +438,10 @@ namespace VelriBex.StandInPhone
                 var quiet = _ui.QuietMs;
                 // Work still under way (an async method not finished) is waited for while it may
                 // still come back: not when it waits on the user (a dialog with buttons), and at most
-                // a few seconds of quiet (it may wait for something that never comes).
-                if (quiet >= QuietMs && HttpWatch.InFlight == 0
-                    && (_ui.PendingAsync == 0 || quiet >= 7 * QuietMs || TopDialog() is ADialog d && !(d is AProgressDialog)))
+                // a few seconds of quiet (it may wait for something that never comes). A user waits
+                // while a loader is on screen.
+                if (quiet >= QuietMs && HttpWatch.InFlight == 0 && !(TopDialog() is AProgressDialog)
+                    && (_ui.PendingAsync == 0 || quiet >= 7 * QuietMs || TopDialog() is ADialog))
                     return;
                 Thread.Sleep(20);
             }
