@@ -113,7 +113,7 @@ namespace VelriBex
 			// om te testen of er geen internet is er uit kicken op het moment van opstarten
 			if (Connectivity.NetworkAccess != Xamarin.Essentials.NetworkAccess.Internet)
 			{
-				var loginPage = Injector.Container.GetInstance<INavigationService>().GetPage(nameof(LoginViewModel), new object[] { });
+				var loginPage = Injector.Container.GetInstance<INavigationService>().GetPage(nameof(LoginViewModel), false);
 				MainPage = new NavigationPage((Page)loginPage)
 				{
 					BarBackgroundColor = DefaultColors.MainColor,
@@ -135,7 +135,7 @@ namespace VelriBex
 			// the user to login and drops the previous navigation stack.
 			if (Connectivity.NetworkAccess != Xamarin.Essentials.NetworkAccess.Internet)
 			{
-				var loginPage = Injector.Container.GetInstance<INavigationService>().GetPage(nameof(LoginViewModel));
+				var loginPage = Injector.Container.GetInstance<INavigationService>().GetPage(nameof(LoginViewModel), false);
 				MainPage = new NavigationPage((Page)loginPage)
 				{
 					BarBackgroundColor = DefaultColors.MainColor,

@@ -6,7 +6,8 @@
 // stand-in platform render the shown page (Platform.RenderPage: renderers, Appearing) and prints the
 // screen as text: title, tabs, toolbar, the visible elements, the open dialog or loader, and the URIs
 // and intents the app opened. The inputs are the user's: tap, type, back, swipe, date, toggle, rotate,
-// an opened push notification, pull to refresh (see Do). Tests drive the same inputs in-process.
+// an opened push notification, pull to refresh, the home key and the app's icon, the network going
+// off or on (see Do). Tests drive the same inputs in-process.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -37,6 +38,9 @@ namespace VelriBex.StandInPhone
 
         /// <summary>Device.RuntimePlatform the app sees: "Android", or "iOS" for the iOS-only views.</summary>
         public string Platform { get; set; } = "Android";
+
+        /// <summary>URI schemes of apps installed besides browser, dialer and mail (e.g. "fb", "twitter").</summary>
+        public IEnumerable<string> Apps { get; set; } = new string[0];
     }
 
     public sealed class Phone
@@ -53,6 +57,7 @@ namespace VelriBex.StandInPhone
         int _crashesShown;
         bool _quit;
         bool _closed;
+        bool _background;
 
         Phone(PhoneOptions options)
         {
@@ -82,6 +87,7 @@ namespace VelriBex.StandInPhone
                 AndroidHost.Reset();
                 AndroidHost.Platform = _options.Platform;
                 AndroidHost.Post = _ui.Post;
+                AndroidHost.Apps.UnionWith(_options.Apps);
                 if (_options.DataFolder != null)
                     StandInSettings.DataFolder = _options.DataFolder;
                 StandInSettings.Offline = _options.Offline;
@@ -125,7 +131,7 @@ namespace VelriBex.StandInPhone
             _quit = true;
             try
             {
-                if (!_closed)
+                if (!_closed && !_background)
                 {
                     _closed = true;
                     Guarded(() =>
@@ -166,10 +172,31 @@ namespace VelriBex.StandInPhone
             var verb = (space < 0 ? input : input.Substring(0, space)).ToLowerInvariant();
             var rest = space < 0 ? "" : input.Substring(space + 1).Trim();
             var dialog = TopDialog();
+            if (_background && verb != "open" && verb != "network" && verb != "screen" && verb != "")
+                return "de app staat op de achtergrond: open";
             switch (verb)
             {
                 case "":
                 case "screen":
+                    return null;
+                case "home":
+                    // The home key: the app goes to the background (pause, stop: Forms' OnSleep).
+                    _activity.PerformPause();
+                    _activity.PerformStop();
+                    _background = true;
+                    return null;
+                case "open":
+                    // The app's icon: back to the front (start, resume: Forms' OnResume).
+                    if (!_background)
+                        return "de app staat al vooraan";
+                    _background = false;
+                    _activity.PerformStart();
+                    _activity.PerformResume();
+                    return null;
+                case "network":
+                    if (rest != "on" && rest != "off")
+                        return "gebruik: network on|off";
+                    StandInSettings.Offline = rest == "off";
                     return null;
                 case "tap":
                     return Tap(rest, dialog);
@@ -438,10 +465,9 @@ namespace VelriBex.StandInPhone
                 var quiet = _ui.QuietMs;
                 // Work still under way (an async method not finished) is waited for while it may
                 // still come back: not when it waits on the user (a dialog with buttons), and at most
-                // a few seconds of quiet (it may wait for something that never comes). A user waits
-                // while a loader is on screen.
-                if (quiet >= QuietMs && HttpWatch.InFlight == 0 && !(TopDialog() is AProgressDialog)
-                    && (_ui.PendingAsync == 0 || quiet >= 7 * QuietMs || TopDialog() is ADialog))
+                // a few seconds of quiet (it may wait for something that never comes).
+                if (quiet >= QuietMs && HttpWatch.InFlight == 0
+                    && (_ui.PendingAsync == 0 || quiet >= 7 * QuietMs || TopDialog() is ADialog d && !(d is AProgressDialog)))
                     return;
                 Thread.Sleep(20);
             }
@@ -455,6 +481,10 @@ namespace VelriBex.StandInPhone
             if (_closed)
             {
                 lines.Add("== (app gesloten) ==");
+            }
+            else if (_background)
+            {
+                lines.Add("== (startscherm: de app staat op de achtergrond) ==");
             }
             else
             {

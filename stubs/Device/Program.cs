@@ -6,7 +6,7 @@ using VelriBex.StandInPhone;
 static class Program
 {
     const string Usage = @"Stand-in phone for the app.
-  dotnet run --project stubs/Device [-- --data <folder>] [--offline] [--platform Android|iOS]
+  dotnet run --project stubs/Device [-- --data <folder>] [--offline] [--platform Android|iOS] [--apps fb,twitter,...]
   (or env VELRIBEX_PHONE_DATA, VELRIBEX_PHONE_OFFLINE=1, VELRIBEX_PHONE_PLATFORM=iOS)
 Inputs, one a line:
   tap <text>             a button, tappable text or image, list row, tab, toolbar item or dialog button
@@ -19,6 +19,9 @@ Inputs, one a line:
   rotate                 turn the phone (portrait <-> landscape)
   push <gameId> <text>   open a push notification
   refresh                pull to refresh the visible list
+  home                   the home key: the app goes to the background
+  open                   the app's icon: the app comes back to the front
+  network off|on         the phone loses or gets its network
   screen                 print the screen again
   quit                   leave the app and switch the phone off";
 
@@ -42,6 +45,9 @@ Inputs, one a line:
                     break;
                 case "--platform" when i + 1 < args.Length:
                     options.Platform = args[++i];
+                    break;
+                case "--apps" when i + 1 < args.Length:
+                    options.Apps = args[++i].Split(',');
                     break;
                 case "--ios":
                     options.Platform = "iOS";

@@ -10,14 +10,15 @@ namespace VelriBex.Tests
     /// </summary>
     public static class TestPhone
     {
-        public static Phone Start(string platform = "Android", bool offline = false, string dataFolder = null)
+        public static Phone Start(string platform = "Android", bool offline = false, string dataFolder = null, string[] apps = null)
         {
             LeagueServerFixture.Started.GetAwaiter().GetResult();
             return Phone.Start(new PhoneOptions
             {
                 DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "velribex-phone-tests-" + Guid.NewGuid().ToString("N")),
                 Platform = platform,
-                Offline = offline
+                Offline = offline,
+                Apps = apps ?? new string[0]
             });
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for Android.Content, Android.Content.Res, Android.Net, Android.OS and Android.Runtime
-// (Mono.Android): Context (resources, StartActivity), Intent, the dialog click types, Configuration,
+// (Mono.Android): Context (resources, StartActivity), ActivityNotFoundException, Intent, the dialog click types, Configuration,
 // Resources, Uri and Bundle. A started activity is recorded in AndroidHost.Opened.
 using System;
 using Android.StandIn;
@@ -17,6 +17,13 @@ namespace Android.Content
         public virtual void StartActivity(Intent intent)
         {
             AndroidHost.Record("intent " + intent.Action + " " + intent.Data);
+        }
+    }
+
+    public class ActivityNotFoundException : Exception
+    {
+        public ActivityNotFoundException(string message) : base(message)
+        {
         }
     }
 

@@ -130,10 +130,12 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         /// <summary>
-        /// Recorded as "uri &lt;uri&gt;" in AndroidHost.Opened.
+        /// Recorded as "uri &lt;uri&gt;" in AndroidHost.Opened; throws ActivityNotFoundException when no
+        /// app on the phone opens its scheme (AndroidHost.Apps).
         /// </summary>
         public void OpenUriAction(Uri uri)
         {
+            AndroidHost.CheckApp(uri.OriginalString);
             AndroidHost.Record("uri " + uri.OriginalString);
         }
 

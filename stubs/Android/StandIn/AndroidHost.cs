@@ -31,6 +31,12 @@ namespace Android.StandIn
         /// </summary>
         public static List<string> Opened { get; } = new List<string>();
 
+        /// <summary>
+        /// The URI schemes an app on the phone opens (browser, dialer, mail, and whatever the phone
+        /// installed); starting a view of another scheme throws ActivityNotFoundException, as on Android.
+        /// </summary>
+        public static HashSet<string> Apps { get; } = new HashSet<string>(new[] { "http", "https", "tel", "mailto" }, StringComparer.OrdinalIgnoreCase);
+
         public static void Reset()
         {
             lock (Dialogs)
@@ -41,6 +47,15 @@ namespace Android.StandIn
             {
                 Opened.Clear();
             }
+            Apps.IntersectWith(new[] { "http", "https", "tel", "mailto" });
+        }
+
+        /// <summary>Throws as Android's StartActivity does when no app on the phone views the URI.</summary>
+        internal static void CheckApp(string uri)
+        {
+            var colon = uri.IndexOf(':');
+            if (colon < 0 || !Apps.Contains(uri.Substring(0, colon)))
+                throw new Android.Content.ActivityNotFoundException("No Activity found to handle Intent { act=android.intent.action.VIEW dat=" + uri + " }");
         }
 
         internal static void Record(string entry)

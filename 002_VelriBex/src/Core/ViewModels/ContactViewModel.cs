@@ -103,7 +103,7 @@ namespace VelriBex.Core.ViewModels
         /// <value>The open facebook command.</value>
         public ICommand OpenFacebookCommand {
             get {
-                return new CustomCommand<string>(obj => {
+                return new CustomCommand(() => {
                     //Try to open via the Facebook app.
                     try
                     {
@@ -126,7 +126,7 @@ namespace VelriBex.Core.ViewModels
         /// <value>The open instagram command.</value>
         public ICommand OpenInstagramCommand {
             get {
-                return new CustomCommand<string>(obj => {
+                return new CustomCommand(() => {
                     try
                     {
                         // INSTAGRAM_URL is an https link, so it is the same value in both
@@ -147,7 +147,7 @@ namespace VelriBex.Core.ViewModels
         /// <value>The open twitter command.</value>
         public ICommand OpenTwitterCommand {
             get {
-                return new CustomCommand<string>(obj => {
+                return new CustomCommand(() => {
                     try
                     {
                         DeviceService.OpenURI(TWITTER_URL);

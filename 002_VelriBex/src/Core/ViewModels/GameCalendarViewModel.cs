@@ -2279,7 +2279,7 @@ namespace VelriBex.Core.ViewModels
         /// <value>The open instagram command.</value>
         public ICommand OpenInstagramCommand {
             get {
-                return new CustomCommand<string>((string obj) =>
+                return new CustomCommand(() =>
                 {
                     try
                     {
@@ -2299,7 +2299,7 @@ namespace VelriBex.Core.ViewModels
         /// <value>The open facebook command.</value>
         public ICommand OpenFacebookCommand {
             get {
-                return new CustomCommand<string>((string obj) =>
+                return new CustomCommand(() =>
                 {
                     try
                     {
@@ -2319,7 +2319,7 @@ namespace VelriBex.Core.ViewModels
         /// <value>The open twitter command.</value>
         public ICommand OpenTwitterCommand {
             get {
-                return new CustomCommand<string>((string obj) =>
+                return new CustomCommand(() =>
                 {
                     try
                     {

@@ -182,6 +182,7 @@ namespace VelriBex.Core.ViewModels
                 }
                 else
                 {
+                    Dialog.DisplayLoader("Inloggen...", false);
                     Dialog.DisplayAlert("Fout bij het verbinden!", "Je bent niet verbonden. Verbind je met een netwerk om door te gaan");
                 }
             }

@@ -81,8 +81,7 @@ namespace VelriBex.Core.ViewModels
             Dialog.DisplayLoader("Instellingen ophalen...", false);
             IsGettingTags = true;
             
-            // Guests get the sign-in prompt instead of a tag fetch, and the loader shown above is
-            // not dismissed in this branch.
+            // Guests get the sign-in prompt instead of a tag fetch.
             if (Preferences.Get("HAS_LOGGED_ON_KEY", false))
             {
                 EditSettingsItemText = string.Empty;
@@ -135,6 +134,7 @@ namespace VelriBex.Core.ViewModels
             else
             {
                 IsEmptyProfile = true;
+                IsGettingTags = false;
                 EditSettingsItemText = "Inloggen";
             }
         }
