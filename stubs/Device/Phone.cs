@@ -172,7 +172,7 @@ namespace VelriBex.StandInPhone
             var verb = (space < 0 ? input : input.Substring(0, space)).ToLowerInvariant();
             var rest = space < 0 ? "" : input.Substring(space + 1).Trim();
             var dialog = TopDialog();
-            if (_background && verb != "open" && verb != "network" && verb != "screen" && verb != "")
+            if (_background && verb != "open" && verb != "network" && verb != "push" && verb != "screen" && verb != "")
                 return "de app staat op de achtergrond: open";
             switch (verb)
             {
@@ -242,7 +242,10 @@ namespace VelriBex.StandInPhone
                             return "gebruik: push <gameId> <bericht>";
                         var message = parts.Length > 1 ? parts[1] : "";
                         var data = new Dictionary<string, object> { { "id", parts[0] }, { "message", message } };
-                        return Com.OneSignal.OneSignal.OpenNotification("", message, data) ? null : "de app ontvangt geen pushberichten";
+                        if (!Com.OneSignal.OneSignal.OpenNotification("", message, data))
+                            return "de app ontvangt geen pushberichten";
+                        // Opened from the notification shade: the handler runs, then the app comes to the front.
+                        return _background ? Handle("open") : null;
                     }
                 case "refresh":
                     {
@@ -465,9 +468,10 @@ namespace VelriBex.StandInPhone
                 var quiet = _ui.QuietMs;
                 // Work still under way (an async method not finished) is waited for while it may
                 // still come back: not when it waits on the user (a dialog with buttons), and at most
-                // a few seconds of quiet (it may wait for something that never comes).
-                if (quiet >= QuietMs && HttpWatch.InFlight == 0
-                    && (_ui.PendingAsync == 0 || quiet >= 7 * QuietMs || TopDialog() is ADialog d && !(d is AProgressDialog)))
+                // a few seconds of quiet (it may wait for something that never comes). A user waits
+                // while a loader is on screen.
+                if (quiet >= QuietMs && HttpWatch.InFlight == 0 && !(TopDialog() is AProgressDialog)
+                    && (_ui.PendingAsync == 0 || quiet >= 7 * QuietMs || TopDialog() is ADialog))
                     return;
                 Thread.Sleep(20);
             }

@@ -179,6 +179,33 @@ namespace VelriBex.Tests
         }
 
         [Fact]
+        public void Push_OpensTheGame_AfterAskingInFront_AndStraightFromTheBackground()
+        {
+            var phone = LoggedIn();
+            try
+            {
+                var screen = phone.Do("push G0000007 Nieuwe uitslag");
+                Assert.Contains("+-- Nieuw bericht --\n| Bericht: Nieuwe uitslag\n| [Ga naar wedstrijddetail] [Annuleer]", screen);
+                Assert.StartsWith("== Nieuws ==", phone.Do("tap Annuleer"));
+                phone.Do("push G0000007 Nieuwe uitslag");
+                screen = phone.Do("tap Ga naar wedstrijddetail");
+                Assert.StartsWith("== Wedstrijdinfo ==", screen);
+                Assert.Contains("Wedstrijdcode:  TDM1007", screen);
+
+                phone.Do("back");
+                phone.Do("home");
+                screen = phone.Do("push G0000016 Andere uitslag");
+                Assert.StartsWith("== Wedstrijdinfo ==", screen);
+                Assert.Contains("Wedstrijdcode:  TDM2B002", screen);
+                Assert.DoesNotContain("Nieuw bericht", screen);
+            }
+            finally
+            {
+                phone.Quit();
+            }
+        }
+
+        [Fact]
         public void RankingTab_ShowsAFavouritesRanking_InPortraitAndLandscapeColumns()
         {
             var phone = LoggedIn();
