@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Text;
 using VelriBex.StandInPhone;
 using Xunit;
 
@@ -13,42 +12,13 @@ namespace VelriBex.Tests
     [Collection("Phone data")]
     public class AccountJobsTests
     {
-        internal static string NewEmail() => "acc" + Guid.NewGuid().ToString("N").Substring(0, 10) + "@example.be";
-
         static string NewFolder() => Path.Combine(Path.GetTempPath(), "velribex-phone-tests-" + Guid.NewGuid().ToString("N"));
-
-        /// <summary>The screen once the loader of the last input is gone.</summary>
-        static string Settled(Phone phone)
-        {
-            for (var i = 0; i < 5 && phone.Screen.Contains("(( "); i++)
-                phone.Do("screen");
-            return phone.Screen;
-        }
-
-        internal static HttpStatusCode Server(string path, string credentials, string json = null, string method = null)
-        {
-            LeagueServerFixture.Started.GetAwaiter().GetResult();
-            using var client = new HttpClient();
-            var request = new HttpRequestMessage(new HttpMethod(method ?? (json == null ? "GET" : "POST")), LeagueServerFixture.Url + "/bridator/api" + path);
-            request.Headers.TryAddWithoutValidation("Authorization", "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(credentials + ":YOUR_CLIENT_TOKEN")));
-            if (json != null)
-                request.Content = new StringContent(json, Encoding.UTF8, "application/json");
-            return client.Send(request).StatusCode;
-        }
-
-        static HttpStatusCode Account(string email, string password) => Server("/account", email + ":" + password);
-
-        internal static void RegisterOnServer(string email, string password)
-        {
-            Server("/account/register", ":", "{\"userName\":\"" + email + "\",\"email\":\"" + email + "\",\"password\":\"" + password + "\",\"lastName\":\"Test\",\"firstName\":\"Tess\"}");
-            Assert.Equal(HttpStatusCode.OK, Account(email, password));
-        }
 
         [Fact]
         public void Login_AlertsForAnEmptyThenAWrongPassword_ThenOpensTheNews()
         {
-            var email = NewEmail();
-            RegisterOnServer(email, "goed123");
+            var email = JobAccounts.NewEmail();
+            JobAccounts.Register("Tess", "Test", "goed123", email);
             var phone = TestPhone.Start();
             try
             {
@@ -57,11 +27,11 @@ namespace VelriBex.Tests
                 phone.Do("tap OK");
                 phone.Do("type Wachtwoord=fout");
                 phone.Do("tap Login");
-                Assert.Contains("+-- Fout! --\n| Je wachtwoord/e-mailadres klopt niet.", Settled(phone));
+                Assert.Contains("+-- Fout! --\n| Je wachtwoord/e-mailadres klopt niet.", phone.Screen);
                 phone.Do("tap OK");
                 phone.Do("type Wachtwoord=goed123");
                 phone.Do("tap Login");
-                Assert.Contains("== Nieuws ==  [MainTabView > NewsView]", Settled(phone));
+                Assert.Contains("== Nieuws ==  [MainTabView > NewsView]", phone.Screen);
             }
             finally
             {
@@ -73,21 +43,20 @@ namespace VelriBex.Tests
         public void RememberedUser_ContinuesWithAanmeldenAfterARestart_AndLogsOutWithUitloggen()
         {
             var data = NewFolder();
-            var email = NewEmail();
-            RegisterOnServer(email, "terug123");
+            var email = JobAccounts.NewEmail();
+            JobAccounts.Register("Tess", "Test", "terug123", email);
             var phone = TestPhone.Start(dataFolder: data);
             try
             {
                 phone.Do("type Gebruikersnaam=" + email);
                 phone.Do("type Wachtwoord=terug123");
                 phone.Do("tap Login");
-                Settled(phone);
                 phone.Quit();
 
                 phone = TestPhone.Start(dataFolder: data);
                 Assert.StartsWith("== [LoginView] ==\n  Hallo\n  Tess\n  [AANMELDEN]\n  [UITLOGGEN]", phone.Screen);
                 phone.Do("tap AANMELDEN");
-                Assert.Contains("[MainTabView > NewsView]", Settled(phone));
+                Assert.Contains("[MainTabView > NewsView]", phone.Screen);
                 phone.Quit();
 
                 phone = TestPhone.Start(dataFolder: data);
@@ -106,8 +75,8 @@ namespace VelriBex.Tests
         [Fact]
         public void ForgotPassword_MailsANewPasswordForAKnownAddress_AndFailsForAnUnknownOne()
         {
-            var email = NewEmail();
-            RegisterOnServer(email, "oud123");
+            var email = JobAccounts.NewEmail();
+            JobAccounts.Register("Tess", "Test", "oud123", email);
             var phone = TestPhone.Start();
             try
             {
@@ -115,7 +84,7 @@ namespace VelriBex.Tests
                 phone.Do("type E-mailadres=" + email);
                 Assert.Contains("+-- Succes! --\n| Er is een mail verstuurd naar " + email, phone.Do("tap OK"));
                 // The server replaced the password.
-                Assert.Equal(HttpStatusCode.Unauthorized, Account(email, "oud123"));
+                Assert.Equal(HttpStatusCode.Unauthorized, JobAccounts.Send(HttpMethod.Get, "account", email + ":oud123").Status);
                 phone.Do("tap OK");
                 phone.Do("tap Wachtwoord vergeten?");
                 phone.Do("type E-mailadres=niemand." + email);
@@ -130,7 +99,7 @@ namespace VelriBex.Tests
         [Fact]
         public void Register_AlertsForAnInvalidAddress_ThenCreatesTheAccountAndOpensTheFavourites()
         {
-            var email = NewEmail();
+            var email = JobAccounts.NewEmail();
             var phone = TestPhone.Start();
             try
             {
@@ -144,8 +113,8 @@ namespace VelriBex.Tests
                 phone.Do("tap OK");
                 phone.Do("type E-mailadres=" + email);
                 phone.Do("tap Registreer");
-                Assert.Contains("== Favorieten ==  [FavoritesView]", Settled(phone));
-                Assert.Equal(HttpStatusCode.OK, Account(email, "nieuw123"));
+                Assert.Contains("== Favorieten ==  [FavoritesView]", phone.Screen);
+                Assert.Equal(HttpStatusCode.OK, JobAccounts.Send(HttpMethod.Get, "account", email + ":nieuw123").Status);
             }
             finally
             {
@@ -156,8 +125,8 @@ namespace VelriBex.Tests
         [Fact]
         public void Register_AnExistingAccount_SaysItExists()
         {
-            var email = NewEmail();
-            RegisterOnServer(email, "al123");
+            var email = JobAccounts.NewEmail();
+            JobAccounts.Register("Tess", "Test", "al123", email);
             var phone = TestPhone.Start();
             try
             {
@@ -168,8 +137,8 @@ namespace VelriBex.Tests
                 phone.Do("type Voornaam=Al");
                 phone.Do("type Achternaam=Bestaand");
                 phone.Do("tap Registreer");
-                Assert.Contains("Deze account bestaat al!", Settled(phone));
-                Assert.Equal(HttpStatusCode.OK, Account(email, "al123"));
+                Assert.Contains("Deze account bestaat al!", phone.Screen);
+                Assert.Equal(HttpStatusCode.OK, JobAccounts.Send(HttpMethod.Get, "account", email + ":al123").Status);
             }
             finally
             {
@@ -184,9 +153,9 @@ namespace VelriBex.Tests
             try
             {
                 phone.Do("tap Ik kies ervoor om niet te registreren");
-                Assert.Contains("[FavoritesView]", Settled(phone));
+                Assert.Contains("[FavoritesView]", phone.Screen);
                 phone.Do("tap Klaar");
-                Assert.Contains("tabs: *Nieuws*", Settled(phone));
+                Assert.Contains("tabs: *Nieuws*", phone.Screen);
                 Assert.Contains("Om je profiel te zien, moet je je eerst registreren.", phone.Do("tap Profiel"));
             }
             finally

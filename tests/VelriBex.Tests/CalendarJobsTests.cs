@@ -18,18 +18,10 @@ namespace VelriBex.Tests
     {
         static string Day(int days) => DateTime.Today.AddDays(days).ToString("dd MMM yyyy");
 
-        static Phone LoggedIn()
-        {
-            var phone = TestPhone.LoggedIn();
-            for (var i = 0; i < 3 && !phone.Screen.Contains("tabs:"); i++)
-                phone.Do("screen");
-            return phone;
-        }
-
         [Fact]
         public void Calendar_BrowsesDayByDay_WithArrowsAndSwipes()
         {
-            var phone = LoggedIn();
+            var phone = TestPhone.LoggedIn();
             try
             {
                 Assert.Contains("<datum: {" + Day(0) + "}>", phone.Do("tap Kalender"));
@@ -53,7 +45,7 @@ namespace VelriBex.Tests
         [Fact]
         public async System.Threading.Tasks.Task Calendar_DatePickerJumpsToTheDay_AndPullToRefreshReloadsTheGames()
         {
-            var phone = LoggedIn();
+            var phone = TestPhone.LoggedIn();
             try
             {
                 phone.Do("tap Kalender");
@@ -81,7 +73,7 @@ namespace VelriBex.Tests
         [Fact]
         public void GameDetail_OpensFromTheCalendar()
         {
-            var phone = LoggedIn();
+            var phone = TestPhone.LoggedIn();
             try
             {
                 phone.Do("tap Kalender");
@@ -105,7 +97,7 @@ namespace VelriBex.Tests
         [Fact]
         public void GameDetail_RoutesToTheVenue_AndOpensThePoolRanking()
         {
-            var phone = LoggedIn();
+            var phone = TestPhone.LoggedIn();
             try
             {
                 phone.Do("tap Kalender");
@@ -130,7 +122,7 @@ namespace VelriBex.Tests
         {
             var console = Console.Out;
             var pushes = new StringWriter();
-            var phone = LoggedIn();
+            var phone = TestPhone.LoggedIn();
             try
             {
                 phone.Do("tap Kalender");
@@ -181,7 +173,7 @@ namespace VelriBex.Tests
         [Fact]
         public void Push_OpensTheGame_AfterAskingInFront_AndStraightFromTheBackground()
         {
-            var phone = LoggedIn();
+            var phone = TestPhone.LoggedIn();
             try
             {
                 var screen = phone.Do("push G0000007 Nieuwe uitslag");
@@ -208,7 +200,7 @@ namespace VelriBex.Tests
         [Fact]
         public void RankingTab_ShowsAFavouritesRanking_InPortraitAndLandscapeColumns()
         {
-            var phone = LoggedIn();
+            var phone = TestPhone.LoggedIn();
             try
             {
                 var screen = phone.Do("tap Rangschikking");
@@ -228,7 +220,7 @@ namespace VelriBex.Tests
         [Fact]
         public void Tabs_TitleFollowsTheTab_AlsoAfterSavingFavourites_AndBackClosesTheApp()
         {
-            var phone = LoggedIn();
+            var phone = TestPhone.LoggedIn();
             try
             {
                 Assert.StartsWith("== Nieuws ==", phone.Screen);

@@ -11,19 +11,9 @@ namespace VelriBex.Tests
     [Collection("Phone data")]
     public class ClubsJobsTests
     {
-        /// <summary>The seeded user logged in, on the main tabs (the login's loader waited out).</summary>
-        internal static Phone OnMainTabs(string platform = "Android")
-        {
-            var phone = TestPhone.LoggedIn(platform: platform);
-            for (var i = 0; i < 10 && !phone.Screen.Contains("[MainTabView"); i++)
-                phone.Do("screen");
-            Assert.Contains("[MainTabView > NewsView]", phone.Screen);
-            return phone;
-        }
-
         static Phone OnClub(string platform = "Android")
         {
-            var phone = OnMainTabs(platform);
+            var phone = TestPhone.LoggedIn(platform: platform);
             phone.Do("tap Clubs");
             phone.Do("type Zoek=rav");
             phone.Do("tap BC Ravelo");
@@ -33,7 +23,7 @@ namespace VelriBex.Tests
         [Fact]
         public void Job1_SearchFiltersAsYouTypeFromThreeLetters_AndOpensTheClub()
         {
-            var phone = OnMainTabs();
+            var phone = TestPhone.LoggedIn();
             try
             {
                 phone.Do("tap Clubs");

@@ -2,43 +2,11 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Text;
-using System.Text.Json.Nodes;
 using VelriBex.StandInPhone;
 using Xunit;
 
 namespace VelriBex.Tests
 {
-    /// <summary>Fresh accounts on the shared test server, and what it stores for them.</summary>
-    public static class JobAccounts
-    {
-        private static HttpRequestMessage Request(HttpMethod method, string path, string credentials, string json = null)
-        {
-            LeagueServerFixture.Started.GetAwaiter().GetResult();
-            var request = new HttpRequestMessage(method, LeagueServerFixture.Url + "/bridator/api/" + path);
-            request.Headers.TryAddWithoutValidation("Authorization", "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(credentials + ":YOUR_CLIENT_TOKEN")));
-            if (json != null) request.Content = new StringContent(json, Encoding.UTF8, "application/json");
-            return request;
-        }
-
-        public static string Send(HttpMethod method, string path, string credentials, string json = null)
-        {
-            using var client = new HttpClient();
-            return client.Send(Request(method, path, credentials, json)).Content.ReadAsStringAsync().GetAwaiter().GetResult();
-        }
-
-        /// <summary>Registers a new account (password "geheim123") and returns its e-mail.</summary>
-        public static string Register(string firstName = "Test", string lastName = "Lid")
-        {
-            var email = "job" + Guid.NewGuid().ToString("N").Substring(0, 10) + "@example.be";
-            var body = new JsonObject { ["userName"] = email, ["email"] = email, ["password"] = "geheim123", ["lastName"] = lastName, ["firstName"] = firstName };
-            Assert.Contains("OK", Send(HttpMethod.Post, "account/register", ":", body.ToJsonString()));
-            return email;
-        }
-
-        public static JsonNode Account(string email) => JsonNode.Parse(Send(HttpMethod.Get, "account", email + ":geheim123"));
-    }
-
     [Collection("Phone data")]
     public class FavoritesJobsTests
     {

@@ -33,9 +33,9 @@ namespace VelriBex.Tests
     {
         private const string Token = "YOUR_CLIENT_TOKEN";
 
-        private static string Basic(string value) => "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(value));
+        internal static string Basic(string value) => "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(value));
 
-        private static async Task<(HttpStatusCode Status, string Body)> Send(HttpMethod method, string path, string auth, string json = null, string url = null)
+        internal static async Task<(HttpStatusCode Status, string Body)> Send(HttpMethod method, string path, string auth, string json = null, string url = null)
         {
             await LeagueServerFixture.Started;
             using var client = new HttpClient();

@@ -20,7 +20,7 @@ namespace VelriBex.Tests
         [Fact]
         public void Job1_NewsList_DecodedTitlesAndDates_RefreshStartsThePagingOver()
         {
-            var phone = ClubsJobsTests.OnMainTabs();
+            var phone = TestPhone.LoggedIn();
             try
             {
                 var rows = Rows(phone.Screen);
@@ -44,7 +44,7 @@ namespace VelriBex.Tests
         [Fact]
         public void Job2_MoreNews_AppendsTheNextPagesWithoutRepeats()
         {
-            var phone = ClubsJobsTests.OnMainTabs();
+            var phone = TestPhone.LoggedIn();
             try
             {
                 var first = Rows(phone.Screen);
@@ -65,7 +65,7 @@ namespace VelriBex.Tests
         [Fact]
         public void Job3_FilterNewsByCategory_AndClearIt()
         {
-            var phone = ClubsJobsTests.OnMainTabs();
+            var phone = TestPhone.LoggedIn();
             try
             {
                 phone.Do("tap MEER NIEUWS");
@@ -91,7 +91,7 @@ namespace VelriBex.Tests
         [Fact]
         public void Job4_NewsItem_ShowsTitleDateAndText_ImagesFromTheSite_LinksOpenOutside()
         {
-            var phone = ClubsJobsTests.OnMainTabs();
+            var phone = TestPhone.LoggedIn();
             try
             {
                 var screen = phone.Do("tap Scheidsrechters gezocht");
@@ -113,7 +113,7 @@ namespace VelriBex.Tests
         [Fact]
         public void Job5_Agenda_EventsByStart_WithTheirEndDate()
         {
-            var phone = ClubsJobsTests.OnMainTabs();
+            var phone = TestPhone.LoggedIn();
             try
             {
                 var rows = Rows(phone.Do("tap Agenda"));
@@ -130,7 +130,7 @@ namespace VelriBex.Tests
         [Fact]
         public void Job6_FilterAgendaByCategory_AndClearIt()
         {
-            var phone = ClubsJobsTests.OnMainTabs();
+            var phone = TestPhone.LoggedIn();
             try
             {
                 phone.Do("tap Agenda");
@@ -152,7 +152,7 @@ namespace VelriBex.Tests
         [Fact]
         public void Job7_OnIOs_AgendaScreenFiltered_OpensAnEvent()
         {
-            var phone = ClubsJobsTests.OnMainTabs("iOS");
+            var phone = TestPhone.LoggedIn(platform: "iOS");
             try
             {
                 phone.Do("tap Meer");

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
 using Android.StandIn;
 using VelriBex.StandInPhone;
 using Xunit;
@@ -12,20 +13,11 @@ namespace VelriBex.Tests
     [Collection("Phone data")]
     public class SettingsContactJobsTests
     {
-        static string Settled(Phone phone)
-        {
-            for (var i = 0; i < 5 && phone.Screen.Contains("(( "); i++)
-                phone.Do("screen");
-            return phone.Screen;
-        }
-
         static Phone Guest(string platform = "Android", string[] apps = null)
         {
             var phone = TestPhone.Start(platform, apps: apps);
             phone.Do("tap Ik kies ervoor om niet te registreren");
-            Settled(phone);
             phone.Do("tap Klaar");
-            Settled(phone);
             return phone;
         }
 
@@ -42,17 +34,16 @@ namespace VelriBex.Tests
         {
             var data = Path.Combine(Path.GetTempPath(), "velribex-phone-tests-" + Guid.NewGuid().ToString("N"));
             // An account of its own with the seeded user's three favourites.
-            var email = AccountJobsTests.NewEmail();
-            AccountJobsTests.RegisterOnServer(email, "push123");
-            AccountJobsTests.Server("/account/favorites", email + ":push123", "[{\"entity\":100,\"guid\":\"CL000101\",\"name\":\"BC Ravelo\"},"
-                + "{\"entity\":102,\"guid\":\"CL000102HSE1\",\"name\":\"Sporting Heverzele HSE A\"},{\"entity\":103,\"guid\":\"PL00TDM1\",\"name\":\"Top Division Men 1\"}]", "PUT");
+            var email = JobAccounts.NewEmail();
+            JobAccounts.Register("Tess", "Test", "push123", email);
+            JobAccounts.Send(HttpMethod.Put, "account/favorites", email + ":push123", "[{\"entity\":100,\"guid\":\"CL000101\",\"name\":\"BC Ravelo\"},"
+                + "{\"entity\":102,\"guid\":\"CL000102HSE1\",\"name\":\"Sporting Heverzele HSE A\"},{\"entity\":103,\"guid\":\"PL00TDM1\",\"name\":\"Top Division Men 1\"}]");
             var phone = TestPhone.Start(dataFolder: data);
             try
             {
                 phone.Do("type Gebruikersnaam=" + email);
                 phone.Do("type Wachtwoord=push123");
                 phone.Do("tap Login");
-                Settled(phone);
                 Assert.Contains("  - BC Ravelo  [x]\n  - Sporting Heverzele HSE A  [x]\n  - Top Division Men 1  [x]", phone.Do("tap Instellingen"));
                 phone.Do("toggle BC Ravelo");
                 phone.Do("toggle Top Division Men 1");
@@ -61,7 +52,6 @@ namespace VelriBex.Tests
 
                 phone = TestPhone.Start(dataFolder: data);
                 phone.Do("tap AANMELDEN");
-                Settled(phone);
                 Assert.Contains("  - BC Ravelo  [ ]\n  - Sporting Heverzele HSE A  [x]\n  - Top Division Men 1  [ ]", phone.Do("tap Instellingen"));
                 phone.Do("toggle BC Ravelo");
                 phone.Do("toggle Sporting Heverzele HSE A");
@@ -178,12 +168,11 @@ namespace VelriBex.Tests
         [Fact]
         public void Offline_ResumeReturnsToLogin_WhereAanmeldenSaysNotConnectedAndFreesTheScreen()
         {
-            var email = AccountJobsTests.NewEmail();
-            AccountJobsTests.RegisterOnServer(email, "weg123");
+            var email = JobAccounts.NewEmail();
+            JobAccounts.Register("Tess", "Test", "weg123", email);
             var phone = TestPhone.LoggedIn(email, "weg123");
             try
             {
-                Settled(phone);
                 phone.Do("home");
                 phone.Do("network off");
                 Assert.StartsWith("== [LoginView] ==\n  Hallo\n  Tess\n  [AANMELDEN]", phone.Do("open"));
