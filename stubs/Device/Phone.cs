@@ -275,7 +275,12 @@ namespace VelriBex.StandInPhone
             }
             if (_openPicker != null)
                 return "de datumkiezer staat open: date <jjjj-mm-dd> of back";
-            var target = ScreenReader.Find(Read().Targets, text, "button", "tap", "row", "toolbar", "tab", "date", "segment");
+            var targets = Read().Targets;
+            // "<text> img:<name>": the image inside the list row that holds the text.
+            var image = text.LastIndexOf(" img:", StringComparison.OrdinalIgnoreCase);
+            var row = image > 0 ? ScreenReader.Find(targets, text.Substring(0, image), "row") : null;
+            var target = row == null ? null : ScreenReader.Find(targets.Where(t => t.Row?.Element == row.Element), text.Substring(image + 1), "button", "tap");
+            target = target ?? ScreenReader.Find(targets, text, "button", "tap", "row", "toolbar", "tab", "date", "segment");
             if (target == null)
                 return "niets om te tikken met '" + text + "'";
             target.Press();

@@ -10,6 +10,7 @@ static class Program
   (or env VELRIBEX_PHONE_DATA, VELRIBEX_PHONE_OFFLINE=1, VELRIBEX_PHONE_PLATFORM=iOS)
 Inputs, one a line:
   tap <text>             a button, tappable text or image, list row, tab, toolbar item or dialog button
+  tap <text> img:<name>  the image inside the list row that holds that text
   type <field>=<text>    into the entry with that placeholder (or the label before it), or a dialog field
   back                   the hardware back key
   up                     the navigation bar's back arrow

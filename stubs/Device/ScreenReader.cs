@@ -18,6 +18,7 @@ namespace VelriBex.StandInPhone
         public object Element;
         public Action Press;         // tap it
         public Action<string> Type;  // type into it
+        public Target Row;           // the list row it lies in
     }
 
     /// <summary>Walks the visible Forms page and renders it as lines, collecting the targets.</summary>
@@ -190,7 +191,9 @@ namespace VelriBex.StandInPhone
                 case Image image:
                     {
                         bool own = image.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
-                        if (!own && !inTap)
+                        // A list row shows the app's own icons (its state); logos (CachedImage) are left out.
+                        bool icon = _row != null && image.Source is FileImageSource && !(image is FFImageLoading.Forms.CachedImage);
+                        if (!own && !inTap && !icon)
                             break;
                         var name = ImageName(image.Source, image.AutomationId);
                         if (own)
@@ -345,9 +348,12 @@ namespace VelriBex.StandInPhone
         {
             var rowTarget = new Target { Kind = "row", Element = cell };
             Targets.Add(rowTarget);
+            var start = Targets.Count;
             _row = rowTarget;
             var text = RowText(cell, true);
             _row = null;
+            foreach (var inner in Targets.Skip(start))
+                inner.Row = rowTarget;
             rowTarget.Text = StripMarks(text);
             rowTarget.Press = () =>
             {

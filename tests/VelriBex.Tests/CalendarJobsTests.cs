@@ -28,7 +28,7 @@ namespace VelriBex.Tests
                 // Yesterday has no game of the favourites: "<" goes on to the day before, with its scores.
                 var screen = phone.Do("tap <");
                 Assert.Contains("<datum: {" + Day(-2) + "}>", screen);
-                Assert.Contains("| BC Ravelo HSE A | 59-74 | Sporthal De Linde | BC Westrand HSE A", screen);
+                Assert.Contains("| BC Ravelo HSE A | img:clubs | 59-74 | Sporthal De Linde | BC Westrand HSE A", screen);
                 Assert.Contains("<datum: {" + Day(0) + "}>", phone.Do("tap >"));
                 // Swiping shows the neighbour day, an empty one says so.
                 screen = phone.Do("swipe right");
@@ -52,7 +52,7 @@ namespace VelriBex.Tests
                 Assert.Contains("(datumkiezer open", phone.Do("tap img:down"));
                 var screen = phone.Do("date " + DateTime.Today.AddDays(6).ToString("yyyy-MM-dd"));
                 Assert.Contains("<datum: {" + Day(6) + "}>", screen);
-                Assert.Contains("- 19:15 | Basket Lommerbeek HSE A | - | Sporthal Ter Beek | Sporting Heverzele HSE A", screen);
+                Assert.Contains("- 19:15 | Basket Lommerbeek HSE A | img:clubs | - | Sporthal Ter Beek | Sporting Heverzele HSE A", screen);
 
                 // A result entered elsewhere shows after pulling the list down.
                 await LeagueServerFixture.Started;
@@ -62,7 +62,7 @@ namespace VelriBex.Tests
                 request.Content = new StringContent(new JsonObject { ["guid"] = "G0000012", ["uitslag"] = " 61- 60", ["pin"] = "6620",
                     ["teamThuisGUID"] = "CL000103HSE1", ["teamUitGUID"] = "CL000102HSE1" }.ToJsonString(), Encoding.UTF8, "application/json");
                 Assert.Equal("OK", await (await client.SendAsync(request)).Content.ReadAsStringAsync());
-                Assert.Contains("- 19:15 | Basket Lommerbeek HSE A | 61-60 | Sporthal Ter Beek | Sporting Heverzele HSE A", phone.Do("refresh"));
+                Assert.Contains("- 19:15 | Basket Lommerbeek HSE A | img:clubs | 61-60 | Sporthal Ter Beek | Sporting Heverzele HSE A", phone.Do("refresh"));
             }
             finally
             {
@@ -159,7 +159,7 @@ namespace VelriBex.Tests
                     Assert.Contains("[push] " + tag + "=" + tag + text, pushes.ToString());
 
                 phone.Do("tap OK");
-                Assert.Contains("- 19:15 | BC Westrand HSE A | 80-75 | Sporthal Westrand | Basket Lommerbeek HSE A", phone.Do("back"));
+                Assert.Contains("- 19:15 | BC Westrand HSE A | img:clubs | 80-75 | Sporthal Westrand | Basket Lommerbeek HSE A", phone.Do("back"));
                 phone.Do("tap Rangschikking");
                 Assert.Contains("BC Westrand HSE A  4  11", phone.Do("tap Top Division Men 1"));
             }

@@ -29,6 +29,11 @@ namespace VelriBex.Tests
                 Assert.DoesNotContain("Sporting Heverzele", phone.Do("type Zoek=Sp"));
                 Assert.Contains("- Sporting Heverzele  <img:star>  >", phone.Do("type Zoek=Spor"));
                 Assert.Contains("- Sporting Heverzele  <img:starFilled>  >", phone.Do("tap img:star"));
+                // A pool further down the search is starred by naming its row.
+                phone.Do("type Zoek=Landelijke");
+                var pools = phone.Do("tap 2e Landelijke Dames A img:star");
+                Assert.Contains("- 1e Landelijke Dames  <img:star>", pools);
+                Assert.Contains("- 2e Landelijke Dames A  <img:starFilled>", pools);
                 // No hit hides the search list (the picked list shows again).
                 Assert.DoesNotContain("- Sporting Heverzele  <img:star", phone.Do("type Zoek=xyzq"));
 
@@ -60,7 +65,9 @@ namespace VelriBex.Tests
 
                 phone.Do("type Zoek=Westr");
                 Assert.Contains("- BC Westrand DSE B", phone.Do("tap BC Westrand"));
-                Assert.Contains("<Voeg alle teams toe  img:starOrange.png>", phone.Do("tap BC Westrand HSE B"));
+                var teams = phone.Do("tap BC Westrand HSE B");
+                Assert.Contains("<Voeg alle teams toe  img:starOrange.png>", teams);
+                Assert.Contains("- BC Westrand HSE B  img:starFilled", teams);
                 Assert.Contains("- BC Westrand  <img:starOrange>  >", phone.Do("tap Klaar"));
                 var picked = phone.Do("type Zoek=");
                 Assert.Contains("- BC Westrand HSE B  <img:eyeoranje>", picked);
@@ -94,9 +101,11 @@ namespace VelriBex.Tests
                     phone.Do("tap img:star");
                 }
                 phone.Do("type Zoek=");
-                // The first row's delete, then the (new) first row's eye.
+                // The second row's eye, then the first row's delete.
+                var picked = phone.Do("tap BC Ravelo img:eyeoranje");
+                Assert.Contains("- BC Westrand  <img:eyeoranje>", picked);
+                Assert.Contains("- BC Ravelo  <img:eyeblack>", picked);
                 Assert.DoesNotContain("BC Westrand", phone.Do("tap img:delete"));
-                Assert.Contains("- BC Ravelo  <img:eyeblack>", phone.Do("tap img:eyeoranje"));
 
                 // Today's games: Westrand HSE A v Lommerbeek HSE A is shown, Heverzele v Ravelo is not.
                 var calendar = phone.Do("tap Klaar");

@@ -129,7 +129,7 @@ namespace VelriBex.Tests
             var phone = Guest("iOS");
             try
             {
-                Assert.Contains("  - Agenda  >\n  - Profiel  >\n  - Instellingen  >\n  - Contact  >", phone.Do("tap Meer"));
+                Assert.Contains("  - img:clubs.png  Agenda  >\n  - img:profile.png  Profiel  >\n  - img:settings.png  Instellingen  >\n  - img:contact.png  Contact  >", phone.Do("tap Meer"));
                 foreach (var row in new[] { "Agenda", "Profiel", "Instellingen", "Contact" })
                 {
                     Assert.Contains("[" + (row == "Instellingen" ? "Settings" : row == "Profiel" ? "Profile" : row) + "View]", phone.Do("tap " + row));
