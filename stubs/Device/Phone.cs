@@ -145,6 +145,8 @@ namespace VelriBex.StandInPhone
             finally
             {
                 _ui.Stop();
+                // The phone's network is gone with it; this process is online again.
+                StandInSettings.Offline = false;
                 // Forms' main-thread work runs inline again once the phone is off.
                 if (AndroidHost.Post == (Action<Action>)_ui.Post)
                     AndroidHost.Post = null;
@@ -538,7 +540,8 @@ namespace VelriBex.StandInPhone
                 if (view is AEditText edit)
                     yield return "| " + edit.Hint + ": {" + edit.Text + "}" + (IsRed(edit.CurrentTextColor) ? " (rood)" : "");
                 else if (!string.IsNullOrEmpty(view.Text))
-                    yield return "| " + view.Text;
+                    foreach (var line in view.Text.Split('\n', StringSplitOptions.RemoveEmptyEntries))
+                        yield return "| " + line.Trim();
             }
             yield return "| " + string.Join(" ", dialog.Buttons.Select(b => "[" + b.Text + "]"));
             yield return "+--";

@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.Essentials.Geocoding: addresses are answered from a small table of
 // Belgian towns and cities, matched on the town's name (Dutch or French) found in the address,
-// case-insensitive. An address naming no known town gives an empty list.
+// case-insensitive. An address naming no known town gives an empty list; offline it fails.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -82,10 +82,15 @@ namespace Xamarin.Essentials
 
         /// <summary>
         /// The place whose name stands as a whole word in the address; the longest name wins, so
-        /// "Sint-Niklaas" is not taken for another town.
+        /// "Sint-Niklaas" is not taken for another town. Without network the phone's geocoder fails,
+        /// as Android's does.
         /// </summary>
         public static Task<IEnumerable<Location>> GetLocationsAsync(string address)
         {
+            if (StandInSettings.Offline)
+            {
+                throw new System.IO.IOException("Service not Available");
+            }
             var match = string.IsNullOrWhiteSpace(address)
                 ? default
                 : Places.SelectMany(place => place.Names.Select(name => (Name: name, Place: place)))

@@ -52,6 +52,8 @@ namespace VelriBex.Tests
                 phone.Do("type Wachtwoord=terug123");
                 phone.Do("tap Login");
                 phone.Quit();
+                // The password is kept in secure storage, in no file of the phone as typed.
+                Assert.All(Directory.GetFiles(data), f => Assert.DoesNotContain("terug123", File.ReadAllText(f)));
 
                 phone = TestPhone.Start(dataFolder: data);
                 Assert.StartsWith("== [LoginView] ==\n  Hallo\n  Tess\n  [AANMELDEN]\n  [UITLOGGEN]", phone.Screen);
@@ -61,6 +63,7 @@ namespace VelriBex.Tests
 
                 phone = TestPhone.Start(dataFolder: data);
                 Assert.Contains("Gebruikersnaam: {}", phone.Do("tap UITLOGGEN"));
+                Assert.Null(Xamarin.Essentials.SecureStorage.GetAsync("PASSWORD_KEY").Result);
                 phone.Quit();
                 // Logged out for good: the next start shows the login form again.
                 phone = TestPhone.Start(dataFolder: data);

@@ -112,7 +112,7 @@ namespace VelriBex.Tests
             Assert.Equal(ApiErrorMessageType.ACCOUNTALREADYEXISTS, await _api.Register("piet@example.be", "piet@example.be", "pw1", "Peeters", "Piet"));
 
             Assert.True(await _api.ChangePassWord("pw2"));
-            Assert.Equal("pw2", Preferences.Get("PASSWORD_KEY", ""));
+            Assert.Equal("pw2", await SecureStorage.GetAsync("PASSWORD_KEY"));
             Assert.NotNull(await _api.GetUser());
 
             Assert.Equal(ApiErrorMessageType.ERROR, await _api.ForgotPassword("niemand@example.be"));
@@ -124,7 +124,7 @@ namespace VelriBex.Tests
         public async Task Account_FavoritesByType_LinkAndProfile()
         {
             Preferences.Set("EMAIL_KEY", "jan@example.be");
-            Preferences.Set("PASSWORD_KEY", "geheim123");
+            await SecureStorage.SetAsync("PASSWORD_KEY", "geheim123");
             var favorites = new ObservableCollection<Favorite>
             {
                 new Favorite { Id = "CL000103", Name = "Basket Lommerbeek", Type = FavType.Club },

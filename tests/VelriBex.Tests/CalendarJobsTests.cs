@@ -106,6 +106,12 @@ namespace VelriBex.Tests
                 var screen = phone.Do("tap Zandweg");
                 Assert.Contains($">> intent android.intent.action.VIEW https://www.google.com/maps/dir/?api=1&destination={where.Latitude},{where.Longitude}&travelmode=driving", screen);
                 Assert.DoesNotContain("((", screen);
+                // Without network the geocoder fails: the route goes to the fixed point, no loader left.
+                phone.Do("network off");
+                screen = phone.Do("tap Zandweg");
+                Assert.Contains("destination=51.13,4.25&travelmode=driving", screen);
+                Assert.DoesNotContain("((", screen);
+                phone.Do("network on");
 
                 screen = phone.Do("tap Top Division Men 1: Heren Senioren");
                 Assert.StartsWith("== Rangschikking ==  [RankingView]", screen);
@@ -190,6 +196,13 @@ namespace VelriBex.Tests
                 Assert.StartsWith("== Wedstrijdinfo ==", screen);
                 Assert.Contains("Wedstrijdcode:  TDM2B002", screen);
                 Assert.DoesNotContain("Nieuw bericht", screen);
+
+                // A push for a game the server does not know: an alert, no loader left.
+                phone.Do("back");
+                phone.Do("push G9999999 Oud bericht");
+                screen = phone.Do("tap Ga naar wedstrijddetail");
+                Assert.Contains("| Kan een van de teams niet vinden!", screen);
+                Assert.DoesNotContain("((", screen);
             }
             finally
             {

@@ -38,6 +38,13 @@ namespace VelriBex.Tests
                 screen = phone.Do("tap BC Ravelo");
                 Assert.StartsWith("== BC Ravelo ==  [ClubDetailAndroidTabView > ClubDetailAndroidInfoView]", screen);
                 Assert.Contains("Stamnummer 0101", screen);
+
+                // Without network the club does not come: an alert, no loader left.
+                phone.Do("back");
+                phone.Do("network off");
+                screen = phone.Do("tap BC Ravelo");
+                Assert.Contains("| Er liep iets mis bij het ophalen van de club!", screen);
+                Assert.DoesNotContain("((", screen);
             }
             finally
             {
@@ -76,6 +83,14 @@ namespace VelriBex.Tests
                 Assert.StartsWith("== Teams ==", screen);
                 var teams = screen.Split('\n').Where(l => l.StartsWith("  - ")).Select(l => l.Trim()).ToList();
                 Assert.Equal(new[] { "- BC Ravelo DSE A  >", "- BC Ravelo DSE B  >", "- BC Ravelo HSE A  >", "- BC Ravelo HSE B  >" }, teams);
+
+                // Without network the team does not come: an alert, no loader left.
+                phone.Do("network off");
+                screen = phone.Do("tap BC Ravelo HSE B");
+                Assert.Contains("| Er liep iets mis bij het ophalen van het team!", screen);
+                Assert.DoesNotContain("((", screen);
+                phone.Do("tap OK");
+                phone.Do("network on");
 
                 screen = phone.Do("tap BC Ravelo HSE A");
                 Assert.StartsWith("== BC Ravelo HSE A ==  [TeamDetailAndroidTabView > TeamDetailAndroidInfoView]", screen);

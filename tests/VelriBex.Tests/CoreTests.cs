@@ -43,7 +43,7 @@ namespace VelriBex.Tests
             try
             {
                 Preferences.Set("EMAIL_KEY", "jan@club.example");
-                Preferences.Set("PASSWORD_KEY", "geheim");
+                await SecureStorage.SetAsync("PASSWORD_KEY", "geheim");
                 var league = "http://127.0.0.1:5080/bridator/api/account";
                 var cms = "http://127.0.0.1:5080/cms/api/blog/items";
                 var blogCredentials = "Basic " + Base64($"{Core.Constants.ApiResources.BlogApiUsername}:{Core.Constants.ApiResources.BlogApiPassword}");
@@ -59,6 +59,7 @@ namespace VelriBex.Tests
 
                 // A guest (nothing stored) still sends the client token.
                 Preferences.Clear();
+                SecureStorage.Remove("PASSWORD_KEY");
                 Assert.Equal("Basic " + Base64($"::{Core.Constants.ApiResources.ClientTokenKey}"), await AuthorizationFor(league));
             }
             finally

@@ -107,7 +107,7 @@ namespace VelriBex.Tests
         }
 
         [Fact]
-        public async Task ScoreDialog_StaysOpenNamingTheLastFailingScore_UntilBothScoresAreValid()
+        public async Task ScoreDialog_StaysOpenNamingEachFailingScore_UntilBothScoresAreValid()
         {
             var result = StartDialogs().DisplayInputAlert("Vul de uitslag in", "", "", true, false);
             var dialog = ShownDialog();
@@ -125,11 +125,12 @@ namespace VelriBex.Tests
             Assert.StartsWith("'Uitslag thuisteam'", warning.Text);
             Assert.Equal(Android.Graphics.Color.Red, home.CurrentTextColor);
 
-            // Both fail: the away message is the one left.
+            // Both fail: both are named, home first.
             away.Text = "1234";
             dialog.Press("OK");
             Assert.True(dialog.IsShowing);
-            Assert.StartsWith("'Uitslag uitteam'", warning.Text);
+            Assert.StartsWith("'Uitslag thuisteam'", warning.Text);
+            Assert.Contains("\n'Uitslag uitteam'", warning.Text);
             Assert.False(result.IsCompleted);
 
             home.Text = "70";
@@ -153,9 +154,9 @@ namespace VelriBex.Tests
             Assert.True(dialog.IsShowing);
             Assert.Equal(Android.Graphics.Color.Red, field.CurrentTextColor);
 
-            field.Text = "jan@example.be";
+            field.Text = "jan@example.info";
             dialog.Press("OK");
-            Assert.Equal("jan@example.be", await result);
+            Assert.Equal("jan@example.info", await result);
 
             var cancelled = dialogs.DisplayEmailAlert("Wachtwoord vergeten", "");
             ShownDialog().Press("Cancel");

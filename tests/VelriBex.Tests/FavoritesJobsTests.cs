@@ -87,6 +87,31 @@ namespace VelriBex.Tests
         }
 
         [Fact]
+        public void Job2_AClubOpenedAgainKeepsItsPickedTeams_AndADeletedTeamGoesForGood()
+        {
+            var phone = Guest();
+            try
+            {
+                phone.Do("type Zoek=Westr");
+                phone.Do("tap BC Westrand");
+                phone.Do("tap BC Westrand HSE A");
+                phone.Do("tap BC Westrand HSE B");
+                phone.Do("tap Klaar");
+                // Opened again, both teams are picked: dropping one leaves the other, so the star stays orange.
+                phone.Do("tap BC Westrand");
+                Assert.Contains("<Voeg alle teams toe  img:starOrange.png>", phone.Do("tap BC Westrand HSE A"));
+                phone.Do("tap Klaar");
+                // HSE B came back from both visits; deleting it takes it away.
+                phone.Do("type Zoek=");
+                Assert.DoesNotContain("BC Westrand HSE B", phone.Do("tap BC Westrand HSE B img:delete"));
+            }
+            finally
+            {
+                phone.Quit();
+            }
+        }
+
+        [Fact]
         public void Job3_EyeOffKeepsAFavouriteOutOfTheCalendar_DeleteDropsIt()
         {
             var email = JobAccounts.Register();
@@ -111,6 +136,8 @@ namespace VelriBex.Tests
                 var calendar = phone.Do("tap Klaar");
                 Assert.Contains("Basket Lommerbeek HSE A", calendar);
                 Assert.DoesNotContain("BC Ravelo HSE A", calendar);
+                // The deleted club's games are not fetched either (Heverzele HSE B v Westrand HSE B).
+                Assert.DoesNotContain("BC Westrand HSE B", calendar);
                 var stored = JobAccounts.Account(email)["favorites"].AsArray().Select(f => (string)f["guid"]).ToList();
                 Assert.Equal(new[] { "CL000101", "CL000103" }, stored);
             }

@@ -103,6 +103,13 @@ namespace VelriBex.Tests
                 screen = phone.Do("tap https://www.scheidsrechters.example/inschrijven");
                 Assert.Contains(">> intent android.intent.action.VIEW https://www.scheidsrechters.example/inschrijven", screen);
                 Assert.Contains("[ItemDetailView]", screen);
+
+                // Without network the item does not come: an alert, no loader left.
+                phone.Do("back");
+                phone.Do("network off");
+                screen = phone.Do("tap Scheidsrechters gezocht");
+                Assert.Contains("| Er liep iets mis bij het ophalen van het item!", screen);
+                Assert.DoesNotContain("((", screen);
             }
             finally
             {
@@ -163,6 +170,12 @@ namespace VelriBex.Tests
                 var screen = phone.Do("tap Clinic: shooting");
                 Assert.StartsWith("== Agenda ==  [ItemDetailView]", screen);
                 Assert.Matches(@"\n  Clinic: shooting\n  \d{2} [A-Z][a-z]+ \d{4}\n  Geplaatst in clinics\n  Locatie:\n  Sporthal Ter Beek, Lommel\n  Werk aan je schot.", screen);
+
+                phone.Do("back");
+                phone.Do("network off");
+                screen = phone.Do("tap Clinic: verdedigen");
+                Assert.Contains("| Er liep iets mis bij het ophalen van het item!", screen);
+                Assert.DoesNotContain("((", screen);
             }
             finally
             {

@@ -97,6 +97,13 @@ namespace VelriBex.Tests
             try
             {
                 Link(phone, "100890");
+                // Without network the member's details do not come: an alert, no crash.
+                phone.Do("network off");
+                var screen = phone.Do("tap Aansluitingshistoriek");
+                Assert.Contains("| Er liep iets mis bij het ophalen van de relatiegegevens!", screen);
+                Assert.DoesNotContain("crash", screen);
+                phone.Do("tap OK");
+                phone.Do("network on");
                 Assert.Contains("- Aangesloten teams  >", phone.Do("tap Aansluitingshistoriek"));
                 Assert.Contains("- BC Ravelo  >", phone.Do("tap Lidmaatschap vorige clubs"));
                 var club = phone.Do("tap BC Ravelo");
@@ -122,7 +129,8 @@ namespace VelriBex.Tests
         [InlineData("iOS")]
         public void Job6_EditChecksTheFields_StoresTheChangesAndShowsThem(string platform)
         {
-            var email = JobAccounts.Register("Piet", "Smet");
+            // An address whose domain ends in four letters is a valid one.
+            var email = JobAccounts.Register("Piet", "Smet", email: JobAccounts.NewEmail().Replace(".be", ".info"));
             var phone = TestPhone.LoggedIn(email, platform: platform);
             try
             {

@@ -37,15 +37,16 @@ namespace VelriBex.Controls
         }
 
         /// <summary>
-        /// The handler is attached only in the constructor. After the bar leaves its parent and is
-        /// added again, text changes are no longer forwarded.
+        /// The handler is let go when the bar leaves its parent and attached again (once) when the
+        /// bar is added again, so text changes are forwarded again.
         /// </summary>
         protected override void OnParentSet()
         {
             base.OnParentSet();
 
-            if (Parent == null)
-                EntrySearch.TextChanged -= EntrySearch_TextChanged;
+            EntrySearch.TextChanged -= EntrySearch_TextChanged;
+            if (Parent != null)
+                EntrySearch.TextChanged += EntrySearch_TextChanged;
         }
     }
 }

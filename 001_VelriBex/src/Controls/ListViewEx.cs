@@ -28,15 +28,15 @@ namespace VelriBex.Controls
 
         private void OnItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
-            if (e == null)
+            // Clearing the selection below raises ItemSelected again with no item: nothing to run.
+            if (e?.SelectedItem == null)
                 return;
 
             if (Command != null)
             {
                 Command.Execute(e.SelectedItem);
             }
-            // Clearing lets the same row be tapped again, but it raises ItemSelected again with a
-            // null item, so Command must accept null.
+            // Clearing lets the same row be tapped again.
             SelectedItem = null;
         }
     }

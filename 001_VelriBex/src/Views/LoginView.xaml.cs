@@ -43,7 +43,7 @@ namespace VelriBex.Views
                 EntryMail.PlaceholderColor = DefaultColors.MainColor;
                 EntryMail.BackgroundColor = DefaultColors.MainTextColor;
                 EntryPass.TextColor = DefaultColors.MainColor;
-                EntryMail.PlaceholderColor = DefaultColors.MainColor;
+                EntryPass.PlaceholderColor = DefaultColors.MainColor;
                 EntryPass.BackgroundColor = DefaultColors.MainTextColor;
                 EntryPass.HasBorder = true;
                 EntryMail.HasBorder = true;

@@ -41,8 +41,17 @@ namespace VelriBex.Views
         {
             base.OnAppearing();
             // The display event fires only on a change, so the layout is set here for the
-            // orientation the page opens in.
+            // orientation the page opens in; the handler is attached once while the page shows.
+            DeviceDisplay.MainDisplayInfoChanged -= DeviceDisplay_MainDisplayInfoChanged;
+            DeviceDisplay.MainDisplayInfoChanged += DeviceDisplay_MainDisplayInfoChanged;
             ToggleVisibleGrid();
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            // The display event is static: a closed page lets go of it.
+            DeviceDisplay.MainDisplayInfoChanged -= DeviceDisplay_MainDisplayInfoChanged;
         }
     }
 }

@@ -29,12 +29,14 @@ namespace VelriBex.Droid.Renderers
         {
             base.OnElementChanged(e);
             _et = Control;
-            // SrcIn replaces the background drawable's colour with UnderlineColor and keeps its
-            // alpha, so only the underline's colour changes.
-            Control.Background.SetColorFilter(((ExtendedEntry)Element).UnderlineColor.ToAndroid(), PorterDuff.Mode.SrcIn);
 
             if (Element != null)
             {
+                // SrcIn replaces the background drawable's colour with UnderlineColor and keeps its
+                // alpha, so only the underline's colour changes.
+                Control.Background.SetColorFilter(((ExtendedEntry)Element).UnderlineColor.ToAndroid(), PorterDuff.Mode.SrcIn);
+                // Once per control, also when the renderer is reused for a new element.
+                Control.FocusChange -= Control_FocusChange;
                 Control.FocusChange += Control_FocusChange;
 
                 // Only the ten digits are accepted, so no sign, decimal separator or spaces.

@@ -65,6 +65,12 @@ namespace VelriBex.Droid.Renderers
         {
             base.OnElementChanged(e);
 
+            // Detached (no new element): nothing to show.
+            if (e.NewElement == null)
+            {
+                return;
+            }
+
             // The WebView and its PreDraw hook are created only for the first element. Later
             // elements reuse them and only replace the content.
             if (e.OldElement == null)
@@ -94,7 +100,10 @@ namespace VelriBex.Droid.Renderers
 
             StringBuilder sb = new StringBuilder();
             sb.Append(imgSplitText[0]);
-            sb.Append("<img");
+            if (imgSplitText.Length > 1)
+            {
+                sb.Append("<img");
+            }
             for (int i = 1; i < imgSplitText.Length; i++)
             {
                 // res[0] is the tag's attribute text up to the first '>'. The remaining pieces are
@@ -120,7 +129,7 @@ namespace VelriBex.Droid.Renderers
                 var replacedTwo = sb2.ToString();
 
                 sb.Append(replacedTwo);
-                if (i < res.Length)
+                if (i < imgSplitText.Length - 1)
                 {
                     sb.Append("<img");
                 }
@@ -131,7 +140,10 @@ namespace VelriBex.Droid.Renderers
             
             StringBuilder sb3 = new StringBuilder();
             sb3.Append(ifrSplitText[0]);
-            sb3.Append("<iframe");
+            if (ifrSplitText.Length > 1)
+            {
+                sb3.Append("<iframe");
+            }
 
             for (int i = 1; i < ifrSplitText.Length; i++)
             {
@@ -143,16 +155,18 @@ namespace VelriBex.Droid.Renderers
                 
                 StringBuilder sb4 = new StringBuilder();
                 sb4.Append(replacedTextWidth);
-                sb4.Append(@"<iframe ");
                 for (int j = 1; j < res.Length; j++)
                 {
-                    sb4.Append(res[j]);
                     sb4.Append(@"<iframe ");
+                    sb4.Append(res[j]);
                 }
 
                 var replacedTextTwo = sb4.ToString();
                 sb3.Append(replacedTextTwo);
-                sb3.Append(@"<iframe ");
+                if (i < ifrSplitText.Length - 1)
+                {
+                    sb3.Append(@"<iframe");
+                }
             }
 
             string replaced = sb3.ToString();
@@ -166,9 +180,9 @@ namespace VelriBex.Droid.Renderers
 
             string html = sb5.ToString();
 
-            // The charset is given in the MIME type too, so non-ASCII article text is decoded as
-            // UTF-8.
-            _webView.LoadData(html, "text/html; charset=utf-8", "utf-8");
+            // The page goes in base64, so a '#' (such as the body colour) is not read as the start
+            // of a URL fragment; the charset in the MIME type decodes non-ASCII text as UTF-8.
+            _webView.LoadData(Convert.ToBase64String(Encoding.UTF8.GetBytes(html)), "text/html; charset=utf-8", "base64");
 
             // The element collapses to zero height until ResizeWebView has measured the new
             // content.

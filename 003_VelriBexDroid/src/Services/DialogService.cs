@@ -56,7 +56,7 @@ namespace VelriBex.Droid.Services
             }
             else
             {
-                _pDialog.Hide();
+                _pDialog.Dismiss();
             }
         }
 
@@ -91,8 +91,7 @@ namespace VelriBex.Droid.Services
                 AppCompatTextView lblWarning = new AppCompatTextView(_context);
                 lblWarning.SetTextColor(Color.Red);
                 layout.AddView(lblWarning, layoutParams);
-                // The warning label stays hidden until validation fails. This branch never shows
-                // it.
+                // The warning label stays hidden until the security code fails validation.
                 lblWarning.Visibility = ViewStates.Gone;
 
                 var inputDialogInput = new AppCompatEditText(_context);
@@ -124,12 +123,15 @@ namespace VelriBex.Droid.Services
 
                 okayButton.Click += (sender, e) =>
                 {
-                    // Both branches return the raw text unchecked. isEnterDORREZONr changes
-                    // nothing here.
+                    // A security code must have the format 1234; a member number is returned as
+                    // typed.
                     if (!isEnterDORREZONr)
                     {
-                        tcs.SetResult(inputDialogInput.Text);
-                        inputDialog.Dismiss();
+                        if (Validate(inputDialogInput, null, lblWarning))
+                        {
+                            tcs.SetResult(inputDialogInput.Text);
+                            inputDialog.Dismiss();
+                        }
                     }
                     else
                     {
@@ -253,8 +255,8 @@ namespace VelriBex.Droid.Services
             inputDialogInput.SetTextColor(DefaultColors.MainTextColor.ToAndroid());
             inputDialogInput.Background.SetColorFilter(DefaultColors.MainTextColor.ToAndroid(),
                 PorterDuff.Mode.SrcIn);
-            // Setting only the variation flag without ClassText leaves the input type class unset.
-            inputDialogInput.InputType = InputTypes.TextVariationEmailAddress;
+            // A text field of the e-mail variation.
+            inputDialogInput.InputType = InputTypes.ClassText | InputTypes.TextVariationEmailAddress;
             layout.AddView(inputDialogInput, layoutParams);
 
             dialogBuilder.SetPositiveButton("OK", (EventHandler<DialogClickEventArgs>)null);
@@ -410,7 +412,7 @@ namespace VelriBex.Droid.Services
 
         private bool IsValidEmail(AppCompatEditText input)
         {
-            string regex = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$";
+            string regex = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$";
             if (!string.IsNullOrEmpty(input.Text) && System.Text.RegularExpressions.Regex.Match(input.Text, regex).Success)
             {
                 input.SetTextColor(Color.Black);
@@ -442,8 +444,7 @@ namespace VelriBex.Droid.Services
                 else
                 {
                     lblWarning.Visibility = ViewStates.Visible;
-                    // When both scores fail, the away message overwrites this one, so only the
-                    // last failing field is named.
+                    // When both scores fail, the away message follows this one.
                     lblWarning.Text = "'Uitslag thuisteam' moet numeriek zijn en niet meer dan 3 cijfers hebben. \n";
                     firstText.SetTextColor(Color.Red);
                 }
@@ -456,7 +457,7 @@ namespace VelriBex.Droid.Services
                 else
                 {
                     lblWarning.Visibility = ViewStates.Visible;
-                    lblWarning.Text = "'Uitslag uitteam' moet numeriek zijn en niet meer dan 3 cijfers hebben. \n";
+                    lblWarning.Text = (isFirstInputValid ? string.Empty : lblWarning.Text) + "'Uitslag uitteam' moet numeriek zijn en niet meer dan 3 cijfers hebben. \n";
                     secondText.SetTextColor(Color.Red);
                 }
 
@@ -479,8 +480,6 @@ namespace VelriBex.Droid.Services
                 else
                 {
                     lblWarning.Visibility = ViewStates.Visible;
-                    // This branch is only reached when secondText is null, and no caller in this
-                    // class passes null.
                     lblWarning.Text = $"Je security code moet van het formaat 1234 zijn!";
                     firstText.SetTextColor(Color.Red);
                     return false;

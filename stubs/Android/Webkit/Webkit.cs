@@ -119,9 +119,15 @@ namespace Android.Webkit
             WebViewClient = client;
         }
 
+        /// <summary>
+        /// As on Android, the data is the body of a data: URL: base64 when the encoding says so,
+        /// else percent-encoded text in which a '#' starts the URL's fragment, so the page ends there.
+        /// </summary>
         public void LoadData(string data, string mimeType, string encoding)
         {
-            Data = data;
+            Data = encoding == "base64"
+                ? System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(data))
+                : Uri.UnescapeDataString(data.Split('#')[0]);
             MimeType = mimeType;
             Url = null;
             _laidOut = false;

@@ -86,10 +86,15 @@ namespace Android.Widget
         }
 
         /// <summary>
-        /// The user's typing: appends the characters, dropping those a DigitsKeyListener refuses.
+        /// The user's typing: appends the characters, dropping those a DigitsKeyListener refuses. A
+        /// field whose input type has no class brings up no keyboard, so nothing can be typed.
         /// </summary>
         public void Type(string characters)
         {
+            if ((InputType & (InputTypes.ClassText | InputTypes.ClassNumber)) == 0)
+            {
+                return;
+            }
             foreach (var c in characters ?? string.Empty)
             {
                 if (KeyListener is DigitsKeyListener digits && digits.Accepted.IndexOf(c) < 0)
@@ -106,6 +111,7 @@ namespace Android.Widget
         public EditText(Context context) : base(context)
         {
             Background = new Drawable();
+            InputType = InputTypes.ClassText;
         }
     }
 

@@ -103,7 +103,7 @@ namespace VelriBex.Core.API
                 // After a skip the app logs the new account in (GetUser) before it stores these
                 // itself, so they are stored here.
                 Preferences.Set(Constants.PreferencesKeys.EmailKey, userName);
-                Preferences.Set(Constants.PreferencesKeys.PasswordKey, password);
+                await SecureStorage.SetAsync(Constants.PreferencesKeys.PasswordKey, password);
             }
             return result;
         }
@@ -119,7 +119,7 @@ namespace VelriBex.Core.API
             var changed = (await Call(() => _league.ChangePassword(request)))?.Success ?? false;
             var ownAccount = string.IsNullOrEmpty(userName) || string.IsNullOrEmpty(oldPassWord)
                              || string.Equals(userName, Preferences.Get(Constants.PreferencesKeys.EmailKey, Constants.PreferencesKeys.EmailDefault), StringComparison.OrdinalIgnoreCase);
-            if (changed && ownAccount) Preferences.Set(Constants.PreferencesKeys.PasswordKey, newPassWord);
+            if (changed && ownAccount) await SecureStorage.SetAsync(Constants.PreferencesKeys.PasswordKey, newPassWord);
             return changed;
         }
 
@@ -169,8 +169,9 @@ namespace VelriBex.Core.API
             {
                 return await call();
             }
-            catch (ApiException)
+            catch (ApiExceptionBase)
             {
+                // A refused request (ApiException), or none sent: no network (ApiRequestException).
                 return null;
             }
             catch (HttpRequestException)

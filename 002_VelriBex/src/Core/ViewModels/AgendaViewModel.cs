@@ -149,8 +149,14 @@ namespace VelriBex.Core.ViewModels
                     Dialog.DisplayLoader("Item ophalen...", true);
                     ApiItem item2 = new ApiItem();
                     // Loads the full event by its URL, because list items only carry summary
-                    // fields. The cast assumes the API returns an EventItem.
+                    // fields; null when it could not be fetched (no network).
                     EventItem eventItem = (EventItem)await APIService.Execute(item.ID, APIMethods.GetEventItemDetail);
+                    if (eventItem == null)
+                    {
+                        Dialog.DisplayLoader("Item ophalen...", false);
+                        Dialog.DisplayAlert("Fout!", "Er liep iets mis bij het ophalen van het item!");
+                        return;
+                    }
                     item2 = new ApiItem
                     {
                         Title = eventItem.title,
@@ -163,8 +169,7 @@ namespace VelriBex.Core.ViewModels
                         Location = "Locatie: \n" + eventItem.location.CheckNull()
                     };
                     await Navigation.NavigateTo("BlogItemDetailViewModel", item2);
-                    // The loader is hidden only after navigation has finished. If the fetch or
-                    // navigation throws, the loader stays visible.
+                    // The loader is hidden only after navigation has finished.
                     Dialog.DisplayLoader("Item ophalen...", false);
                 });
             }

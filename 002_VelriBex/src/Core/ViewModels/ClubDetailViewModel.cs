@@ -308,11 +308,11 @@ namespace VelriBex.Core.ViewModels
             //Get all pools from this club
             foreach (var t in club.Teams)
             {
-                // A pool is added once for each of the club's teams in it; two teams in one pool
-                // give two entries, and nothing is removed as a duplicate.
+                // A pool is added once, however many of the club's teams play in it.
                 foreach (var p in t.Pools)
                 {
-                    _clubPools.Add(p);
+                    if (_clubPools.All(x => x.Id != p.Id))
+                        _clubPools.Add(p);
                 }
             }
 
@@ -342,8 +342,8 @@ namespace VelriBex.Core.ViewModels
         /// <value>The selected team command.</value>
         public ICommand SelectedTeamCommand {
             get {
-                // Both API calls and navigation run between the loader show and hide; if any of
-                // them throws, the hide line is skipped and the loader stays on screen.
+                // Both API calls and navigation run between the loader show and hide; a team whose
+                // detail is not fetched (no network) gives an alert instead of the detail page.
                 return new CustomCommand<GenericListClass>(async obj => {
                     Logger.Log(obj.Name);
                     Dialog.DisplayLoader("Team ophalen...", true);
@@ -357,13 +357,20 @@ namespace VelriBex.Core.ViewModels
                     // club's teams.
                     var team = _club.Teams.SingleOrDefault(x => x.Id == obj.Id);
 
-                    await Navigation.NavigateTo(
-                            "TeamDetailViewModel",
-                            teamDetail,
-                            _club,
-                            team,
-                            games,
-                            _imgSource);
+                    if (teamDetail != null)
+                    {
+                        await Navigation.NavigateTo(
+                                "TeamDetailViewModel",
+                                teamDetail,
+                                _club,
+                                team,
+                                games,
+                                _imgSource);
+                    }
+                    else
+                    {
+                        Dialog.DisplayAlert("Fout!", "Er liep iets mis bij het ophalen van het team!");
+                    }
 
                     Dialog.DisplayLoader("Team ophalen...", false);
                 });

@@ -196,12 +196,12 @@ namespace VelriBex.Core.ViewModels
             get {
                 return new CustomCommand(async () => {
                     // This copy is built before validation and sent in the update message after a
-                    // successful save; the password comes from stored preferences, and is empty
+                    // successful save; the password comes from secure storage, and is empty
                     // when none is stored.
                     var newProfile = new ProfileObject
                     {
                         Email = EmailText,
-                        Password = Preferences.Get("PASSWORD_KEY", ""),
+                        Password = await SecureStorage.GetAsync("PASSWORD_KEY") ?? "",
                         Prename = PrenameText,
                         Surname = SurnameText,
                         Weight = WeightText,
@@ -210,8 +210,8 @@ namespace VelriBex.Core.ViewModels
                         IssGuid = _profile.IssGuid
                     };
 
-                    // Validate checks only email, first name and last name; length and weight are
-                    // parsed below without being checked.
+                    // Validate checks email, first name and last name, and that length and weight
+                    // are empty or whole numbers before they are parsed below.
                     if (Validate())
                     {
                         Dialog.DisplayLoader("Wijzigen...", true);
@@ -283,7 +283,11 @@ namespace VelriBex.Core.ViewModels
 
             SurnameValid = IsValid(SurnameText);
 
-            return EmailValid && PrenameValid && SurnameValid;
+            // Weight and length may stay empty; otherwise they must be whole numbers.
+            WeightValid = string.IsNullOrEmpty(WeightText) || int.TryParse(WeightText, out _);
+            var lengthValid = string.IsNullOrEmpty(LengthText) || int.TryParse(LengthText, out _);
+
+            return EmailValid && PrenameValid && SurnameValid && WeightValid && lengthValid;
         }
 
         /// <summary>
@@ -306,7 +310,7 @@ namespace VelriBex.Core.ViewModels
         /// <returns><c>true</c>, if valid email was ised, <c>false</c> otherwise.</returns>
         private bool IsValidEmail(string input)
         {
-            var emailReg = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$";
+            var emailReg = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$";
             if (!string.IsNullOrEmpty(input)) {
                 var match = Regex.Match(input, emailReg);
                 if (match.Success) {

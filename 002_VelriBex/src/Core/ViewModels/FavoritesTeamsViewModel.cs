@@ -50,11 +50,15 @@ namespace VelriBex.Core.ViewModels
             _favoritesToShow = favorites;
             FavoritesSource = favorites;
             var isFavosSelected = false;
-            // The star icon starts filled if any incoming team is already selected.
+            // The star icon starts filled if any incoming team is already selected; those teams
+            // are part of the choice from the start.
             foreach (var fav in favorites)
             {
                 if (fav.IsSelected)
+                {
                     isFavosSelected = true;
+                    _teams.Add(fav);
+                }
             }
 
             AllFavosSource = isFavosSelected ? "starOrange.png" : "star.png";
@@ -183,8 +187,8 @@ namespace VelriBex.Core.ViewModels
 
                         AllFavosSource = "starFilled.png";
                         // This copies into a new collection, so any reference held to the previous
-                        // _teams no longer changes.
-                        _teams = new ObservableCollection<Favorite>(_teams.Concat(_favoritesToShow).ToList());
+                        // _teams no longer changes. Teams already picked are not added twice.
+                        _teams = new ObservableCollection<Favorite>(_teams.Union(_favoritesToShow).ToList());
                         FavoritesSource = i;
                     }
                 });

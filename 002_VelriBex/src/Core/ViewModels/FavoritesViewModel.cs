@@ -226,7 +226,8 @@ namespace VelriBex.Core.ViewModels
 
                     // This path rebuilds the picked list directly instead of calling RefreshList,
                     // so top favourites stay visible after a pick; rebuilding them redraws IsSelected.
-                    PickedFavoritesSource = new ObservableCollection<Favorite>(_favoritesToPass);
+                    PickedFavoritesVisible = _favoritesToPass.Count > 0;
+                    PickedFavoritesSource = new ObservableCollection<Favorite>(_favoritesToPass.DistinctBy(x => x.Id));
                     TopFavoritesSource = new ObservableCollection<Favorite>(TopFavoritesSource);
                     ImageVisible = false;
                 });
@@ -325,12 +326,9 @@ namespace VelriBex.Core.ViewModels
 
                     ObservableCollection<Game> gamesToPass = new ObservableCollection<Game>();
 
-					// If the eye toggle was never used, every picked favorite becomes a candidate.
-					// Games are still fetched only for items whose HasEyeSelected is true.
-					if (_favoritesWithEyeSelected == null)
-					{
-                        _favoritesWithEyeSelected = new ObservableCollection<Favorite>(_favoritesToPass);
-					}
+					// Every favorite picked now is a candidate, whether or not the eye toggle was
+					// used. Games are still fetched only for items whose HasEyeSelected is true.
+                    _favoritesWithEyeSelected = new ObservableCollection<Favorite>(_favoritesToPass);
 
                     // Without a user Id there is no account to update, so saving counts as
                     // successful and games are still loaded.
@@ -482,6 +480,9 @@ namespace VelriBex.Core.ViewModels
                     else
                     {
                         FavoritesVisible = false;
+                        // The top favourites come back as RefreshList shows them.
+                        if (_startUpTab == MenuItemsEnum.Nieuws)
+                            TopFavoritesVisible = _favoritesToPass.Count == 0;
                         ImageVisible = !TopFavoritesVisible;
                     }
                 });
@@ -494,9 +495,12 @@ namespace VelriBex.Core.ViewModels
             {
                 return new CustomCommand<Favorite>((obj) =>
                 {
-                    // Removing by reference removes only one entry. RefreshList collapses any
-                    // remaining duplicates by Id for display.
-                    _favoritesToPass.Remove(obj);
+                    // Every entry with this Id goes, as the same item can have been added more than
+                    // once (search, top favourites, teams screen).
+                    foreach (var fave in _favoritesToPass.Where(x => x.Id == obj.Id).ToList())
+                    {
+                        _favoritesToPass.Remove(fave);
+                    }
 
                     obj.IsSelected = false;
 

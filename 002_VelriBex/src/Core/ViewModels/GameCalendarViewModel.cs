@@ -1621,7 +1621,7 @@ namespace VelriBex.Core.ViewModels
                 _user = user;
                 Preferences.Set("HAS_LOGGED_ON_KEY", true);
                 Preferences.Set("EMAIL_KEY", obj?.Profile?.Email);
-                Preferences.Set("PASSWORD_KEY", obj?.Profile?.Password);
+                await SecureStorage.SetAsync("PASSWORD_KEY", obj?.Profile?.Password ?? string.Empty);
                 EditItemText = "Wijzig";
                 UserEmail = user.Email.CheckNull();
                 UserName = string.IsNullOrEmpty(user.Firstname) || string.IsNullOrEmpty(user.Lastname) ? "Geen informatie gevonden." : user.Firstname + " " + user.Lastname;
@@ -1680,25 +1680,30 @@ namespace VelriBex.Core.ViewModels
 
             GameDetail gameToPass = responseGameDetail;
 
-            dynamic responseHomeTeam = await APIService.Execute(gameToPass.Game.FirstTeamDetailId, APIMethods.GetTeamDetail);
+            dynamic responseHomeTeam = await APIService.Execute(gameToPass?.Game.FirstTeamDetailId, APIMethods.GetTeamDetail);
 
             Team gameHomeTeam = responseHomeTeam;
 
-            dynamic responseAwayTeam = await APIService.Execute(gameToPass.Game.SecondTeamDetailId, APIMethods.GetTeamDetail);
+            dynamic responseAwayTeam = await APIService.Execute(gameToPass?.Game.SecondTeamDetailId, APIMethods.GetTeamDetail);
 
             Team gameAwayTeam = responseAwayTeam;
 
-            dynamic responseHomeClub = await APIService.Execute(gameHomeTeam.Id.Substring(0, 8), APIMethods.GetClubDetail);
+            if (gameHomeTeam != null && gameAwayTeam != null) {
+                dynamic responseHomeClub = await APIService.Execute(gameHomeTeam.Id.Substring(0, 8), APIMethods.GetClubDetail);
 
-            Club gameHomeClub = responseHomeClub;
+                Club gameHomeClub = responseHomeClub;
 
-            dynamic responseAwayClub = await APIService.Execute(gameAwayTeam.Id.Substring(0, 8), APIMethods.GetClubDetail);
+                dynamic responseAwayClub = await APIService.Execute(gameAwayTeam.Id.Substring(0, 8), APIMethods.GetClubDetail);
 
-            Club gameAwayClub = responseAwayClub;
+                Club gameAwayClub = responseAwayClub;
 
-            Pool poolToPass = gameHomeTeam.Pools.SingleOrDefault(x => x.Id == gameToPass.Game.PoolId);
+                Pool poolToPass = gameHomeTeam.Pools.SingleOrDefault(x => x.Id == gameToPass.Game.PoolId);
 
-            await Navigation.NavigateTo("GameDetailViewModel", new object[] { gameToPass.Game, poolToPass, gameHomeClub, gameAwayClub});
+                await Navigation.NavigateTo("GameDetailViewModel", new object[] { gameToPass.Game, poolToPass, gameHomeClub, gameAwayClub});
+            }
+            else {
+                Dialog.DisplayAlert("Error","Kan een van de teams niet vinden!");
+            }
 
             Dialog.DisplayLoader("Wedstrijd ophalen...", false);
         }
@@ -2153,8 +2158,15 @@ namespace VelriBex.Core.ViewModels
                     dynamic responseClub = await APIService.Execute(obj.Id, APIMethods.GetClubDetail);
 
                     Club clubDetail = responseClub;
-                    string logoSource = await APIService.GetLogo(clubDetail.Id);
-                    await Navigation.NavigateTo("ClubDetailViewModel", new object[]{clubDetail, logoSource});
+                    if (clubDetail != null)
+                    {
+                        string logoSource = await APIService.GetLogo(clubDetail.Id);
+                        await Navigation.NavigateTo("ClubDetailViewModel", new object[]{clubDetail, logoSource});
+                    }
+                    else
+                    {
+                        Dialog.DisplayAlert("Fout!", "Er liep iets mis bij het ophalen van de club!");
+                    }
                     Dialog.DisplayLoader("Club ophalen...", false);
                 });
             }
@@ -2450,6 +2462,11 @@ namespace VelriBex.Core.ViewModels
                 return new CustomCommand(async () =>
                 {
                     RelationDetail detail = await APIService.GetUserRelationDetails(Preferences.Get("DORREZO_GUID_KEY", ""));
+                    if (detail == null)
+                    {
+                        Dialog.DisplayAlert("Fout!", "Er liep iets mis bij het ophalen van de relatiegegevens!");
+                        return;
+                    }
                     HistoryGenericClass historyObject = new HistoryGenericClass { MemberNr = detail.MemberNr, BirthDate = detail.BirthDate, Category = detail.Category, CurrentClubMembershipHistory = detail.CurrentClubMembershipHistory, CurrentClubs = detail.CurrentClubs, CurrentClubsMembershipHistories = detail.CurrentClubsMembershipHistories, CurrentClubStamNumbers = detail.CurrentClubStamNumbers, FirstName = detail.FirstName, Gender = detail.Gender, LastName = detail.LastName, PreviousClubsMembershipHistories = detail.PreviousClubsMembershipHistories, RelationGuid = detail.RelationGuid, RelationKey = detail.RelationKey, RelationType = detail.RelationType, Teams = detail.Teams };
                     await Navigation.NavigateTo("HistoryViewModel", new object[] { historyObject });
                 });
@@ -2488,16 +2505,19 @@ namespace VelriBex.Core.ViewModels
                     {
                         dynamic responseBlogItem = await APIService.Execute(item.ID, APIMethods.GetBlogItemDetail);
                         BlogItem blogDetail = responseBlogItem;
-                        itemToPass = new ApiItem { Title = blogDetail.title, Category = blogDetail.category_url, Image = blogDetail.image, Text = blogDetail.text, ItemType = ApiItemType.Blog, PublishedOn = blogDetail.publish_on };
+                        itemToPass = blogDetail == null ? null : new ApiItem { Title = blogDetail.title, Category = blogDetail.category_url, Image = blogDetail.image, Text = blogDetail.text, ItemType = ApiItemType.Blog, PublishedOn = blogDetail.publish_on };
                     }
                     else
                     {
                         dynamic responseEventItem = await APIService.Execute(item.ID, APIMethods.GetEventItemDetail);
                         EventItem blogDetail = responseEventItem;
-                        itemToPass = new ApiItem { Title = blogDetail.title, Category = blogDetail.category_url, Image = blogDetail.image, Text = blogDetail.text, ItemType = ApiItemType.Event, StartsOn = blogDetail.starts_on, EndsOn = blogDetail.ends_on, Location = "Locatie: \n" + blogDetail.location.CheckNull() };
+                        itemToPass = blogDetail == null ? null : new ApiItem { Title = blogDetail.title, Category = blogDetail.category_url, Image = blogDetail.image, Text = blogDetail.text, ItemType = ApiItemType.Event, StartsOn = blogDetail.starts_on, EndsOn = blogDetail.ends_on, Location = "Locatie: \n" + blogDetail.location.CheckNull() };
                     }
 
-                    await Navigation.NavigateTo("BlogItemDetailViewModel", new object[] { itemToPass });
+                    if (itemToPass != null)
+                        await Navigation.NavigateTo("BlogItemDetailViewModel", new object[] { itemToPass });
+                    else
+                        Dialog.DisplayAlert("Fout!", "Er liep iets mis bij het ophalen van het item!");
                     Dialog.DisplayLoader("Item ophalen...", false);
                 });
             }
@@ -2933,6 +2953,7 @@ namespace VelriBex.Core.ViewModels
                     _user = null;
                     Dialog.DisplayLoader("Uitloggen...", true);
                     Preferences.Clear();
+                    SecureStorage.Remove("PASSWORD_KEY");
                     await Navigation.NavigateTo("LoginViewModel", new object[] { false });
                     Navigation.ClearBackStack();
                     Dialog.DisplayLoader("Uitloggen...", false);

@@ -242,7 +242,7 @@ namespace VelriBex.Core.ViewModels
                             // Each "&" in the team names is replaced with "%26", so it reaches the
                             // push service as a literal ampersand and not as a parameter
                             // separator.
-                            var score = $"De eindscore van de wedstrijd in de reeks {_gamePool.Name} tussen {_game.FirstTeamDetailName.Replace("&", "%26")}" +
+                            var score = $"De eindscore van de wedstrijd in de reeks {_gamePool?.Name ?? _game.PoolName} tussen {_game.FirstTeamDetailName.Replace("&", "%26")}" +
                                         $" en {_game.SecondTeamDetailName.Replace("&", "%26")} is {homeScore}-{awayScore}";
 
                             // For the alignment of the result to work in the API. Max resultChar is 7.
@@ -282,7 +282,8 @@ namespace VelriBex.Core.ViewModels
                                 await APIService.SendPush("3"+_game.SecondTeamDetailId,"3"+_game.SecondTeamDetailId, score);
                                 await APIService.SendPush("2"+_homeClub.Id, "2"+_homeClub.Id, score);
                                 await APIService.SendPush("2"+_awayClub.Id, "2"+_awayClub.Id, score);
-                                await APIService.SendPush("6" + _gamePool.Id, "6" + _gamePool.Id, score);
+                                if (_gamePool != null)
+                                    await APIService.SendPush("6" + _gamePool.Id, "6" + _gamePool.Id, score);
                             }
                             else
                             {

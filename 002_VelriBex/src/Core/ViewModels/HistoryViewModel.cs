@@ -366,9 +366,9 @@ namespace VelriBex.Core.ViewModels
                             await Navigation.NavigateTo("HistoryViewModel", resPrevious);
                             break;
                         case TVType.TEAM:
-                            // Finds the team by name only. Two teams with the same name would
-                            // match more than once.
-                            var teamEntered = (obj.ValueToPass as List<MemberTeam>).SingleOrDefault(x =>
+                            // Finds the team by name only. Of two teams with the same name, the
+                            // first is taken.
+                            var teamEntered = (obj.ValueToPass as List<MemberTeam>).FirstOrDefault(x =>
                                 x.TeamName.Equals(obj.Title));
 
                             // With TeamId set, the detail page shows only the team fields that are

@@ -279,7 +279,7 @@ namespace VelriBex.Core.ViewModels
                 {
                     Dialog.DisplayLoader("Inloggen...", true);
                     Preferences.Set("EMAIL_KEY", EmailText);
-                    Preferences.Set("PASSWORD_KEY", PasswordText);
+                    await SecureStorage.SetAsync("PASSWORD_KEY", PasswordText);
                     var user = await APIService.GetUser();
                     if (user != null)
                     {
@@ -380,7 +380,8 @@ namespace VelriBex.Core.ViewModels
 
             _user = await APIService.GetUser();
 
-            if (_user == null)
+            // Without network no user comes back either; OnStartUp then says so and keeps the login.
+            if (_user == null && Connectivity.NetworkAccess == NetworkAccess.Internet)
             {
                 await Dialog.DisplayAlertWithResult("Fout!",
                     "Je wachtwoord/gebruikersnaam klopt niet. Kan het zijn dat je je wachtwoord hebt gewijzigd? Je wordt nu teruggestuurd naar de login pagina. Gelieve met een ander wachtwoord/gebruikersnaam aan te melden.");
@@ -408,6 +409,7 @@ namespace VelriBex.Core.ViewModels
         {
             IsAlreadyLoggedIn = false;
             Preferences.Clear();
+            SecureStorage.Remove("PASSWORD_KEY");
         }
 
         private async Task OnRegistered(RegisterMessage obj)
@@ -415,12 +417,12 @@ namespace VelriBex.Core.ViewModels
             Dialog.DisplayLoader("Inloggen...", true);
 
             Preferences.Set("EMAIL_KEY", obj.Profile.Email);
-            Preferences.Set("PASSWORD_KEY", obj.Profile.Password);
+            await SecureStorage.SetAsync("PASSWORD_KEY", obj.Profile.Password);
             var user = await APIService.GetUser();
             if (user != null)
             {
                 Preferences.Set("EMAIL_KEY", obj.Profile.Email);
-                Preferences.Set("PASSWORD_KEY", obj.Profile.Password);
+                await SecureStorage.SetAsync("PASSWORD_KEY", obj.Profile.Password);
                 Preferences.Set("HAS_LOGGED_ON_KEY", true);
                 await Login(user, true, false);
             }

@@ -262,7 +262,7 @@ namespace VelriBex.Core.ViewModels
             {     
                 Preferences.Set("HAS_LOGGED_ON_KEY", true);
                 Preferences.Set("EMAIL_KEY", obj.Profile.Email);
-                Preferences.Set("PASSWORD_KEY", obj.Profile.Password);
+                await SecureStorage.SetAsync("PASSWORD_KEY", obj.Profile.Password);
                 EditItemText = "Wijzig";
                 UserEmail = user.Email.CheckNull();
                 UserName = string.IsNullOrEmpty(user.Firstname) || string.IsNullOrEmpty(user.Lastname) ? "Geen informatie gevonden." : user.Firstname + " " + user.Lastname;
@@ -299,7 +299,7 @@ namespace VelriBex.Core.ViewModels
                         if (await APIService.LinkAccount(result))
                         {
                             var updatedUser = await APIService.GetUser();
-                            _relationDetails = await APIService.GetUserRelationDetails(updatedUser.RelationGuid);
+                            _relationDetails = await APIService.GetUserRelationDetails(updatedUser?.RelationGuid);
                             if (_relationDetails != null)
                             {
                                 Preferences.Set("DORREZO_NUMBER_ENTERED", true);
@@ -506,6 +506,12 @@ namespace VelriBex.Core.ViewModels
                 {
                     Dialog.DisplayLoader("Relatiegegevens ophalen...", true);
                     var relationDetail = await APIService.GetUserRelationDetails(Preferences.Get("DORREZO_GUID_KEY", ""));
+                    if (relationDetail == null)
+                    {
+                        Dialog.DisplayLoader("Relatiegegevens ophalen...", false);
+                        Dialog.DisplayAlert("Fout!", "Er liep iets mis bij het ophalen van de relatiegegevens!");
+                        return;
+                    }
                     var details = new HistoryGenericClass()
                     {
                         MemberNr = relationDetail.MemberNr,
@@ -537,6 +543,7 @@ namespace VelriBex.Core.ViewModels
                 {
                     Dialog.DisplayLoader("Uitloggen...", true);
                     Preferences.Clear();
+                    SecureStorage.Remove("PASSWORD_KEY");
                     await Navigation.NavigateTo("LoginViewModel", false);
                     Navigation.ClearBackStack();
                     Dialog.DisplayLoader("Uitloggen...", false);

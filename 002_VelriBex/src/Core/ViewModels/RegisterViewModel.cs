@@ -232,8 +232,7 @@ namespace VelriBex.Core.ViewModels
         {
             EmailValid = IsValidEmail(EmailText) && IsValid(EmailText);
             PasswordValid = IsValid(PasswordText);
-            // The confirmation must match the password ignoring letter case. For example, "Secret"
-            // and "SECRET" pass.
+            // The confirmation must match the password exactly, letter case included.
             ConfirmPasswordValid = IsValidPassword(ConfirmPasswordText, PasswordText) && IsValid(ConfirmPasswordText);
             PrenameValid = IsValid(PrenameText);
             SurnameValid = IsValid(SurnameText);
@@ -247,7 +246,7 @@ namespace VelriBex.Core.ViewModels
         private bool IsValidPassword(string input, string input2)
         {
             // Null or empty on either side fails.
-            if (!string.IsNullOrEmpty(input) && !string.IsNullOrEmpty(input2) && input.ToUpper().Equals(input2.ToUpper()))
+            if (!string.IsNullOrEmpty(input) && !string.IsNullOrEmpty(input2) && input.Equals(input2))
                 return true;
             else
                 return false;
@@ -267,7 +266,7 @@ namespace VelriBex.Core.ViewModels
 
         private bool IsValidEmail(string input)
         {
-            string strRegex = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$";
+            string strRegex = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$";
 
             if (!string.IsNullOrEmpty(input) && Regex.Match(input, strRegex).Success)
                 return true;

@@ -148,10 +148,9 @@ namespace VelriBex.Core.ViewModels
         {
             if (item != null)
             {
-                // The entry is looked up by Name rather than Id, so the first favourite with the
-                // same name supplies the flag. If no entry matches, FirstOrDefault yields null
-                // before IsPushEnabled is read.
-                var isPushEnabled = SettingsFavoritesSource.Where(x => x.Favorite.Name.Equals(item.Name)).FirstOrDefault()
+                // The entry is looked up by Id, so favourites that share a name keep their own
+                // flag. If no entry matches, FirstOrDefault yields null before IsPushEnabled is read.
+                var isPushEnabled = SettingsFavoritesSource.Where(x => x.Favorite.Id.Equals(item.Id)).FirstOrDefault()
                     .IsPushEnabled;
                 var prefix = string.Empty;
 

@@ -20,7 +20,7 @@ namespace VelriBex.Core.API.Enrichers
             {
                 if (string.IsNullOrEmpty(Preferences.Get(Constants.PreferencesKeys.AuthHeaderKey, Constants.PreferencesKeys.AuthHeaderDefault)))
                 {
-                    var value = $"{Preferences.Get(Constants.PreferencesKeys.EmailKey, Constants.PreferencesKeys.EmailDefault)}:{Preferences.Get(Constants.PreferencesKeys.PasswordKey, Constants.PreferencesKeys.PasswordDefault)}:{Constants.ApiResources.ClientTokenKey}";
+                    var value = $"{Preferences.Get(Constants.PreferencesKeys.EmailKey, Constants.PreferencesKeys.EmailDefault)}:{await SecureStorage.GetAsync(Constants.PreferencesKeys.PasswordKey) ?? Constants.PreferencesKeys.PasswordDefault}:{Constants.ApiResources.ClientTokenKey}";
                     encodedValue = Convert.ToBase64String(Encoding.UTF8.GetBytes(value));
                 }
                 else
