@@ -527,8 +527,8 @@ namespace VelriBex.Core.ViewModels
                 {
                     Logger.Log("eye selected: " + favorite.Name);
 
-                    // The eye list starts as a copy of the current picks, so DoneCommand sees the
-                    // eye state of items picked before the first toggle.
+                    // The eye list follows the toggles here; DoneCommand rebuilds it from the picks
+                    // and reads each item's HasEyeSelected, so later picks and deletes count too.
                     if(_favoritesWithEyeSelected == null)
                     {
                         _favoritesWithEyeSelected = new ObservableCollection<Favorite>(_favoritesToPass);
