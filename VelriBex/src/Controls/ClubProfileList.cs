@@ -65,18 +65,18 @@ namespace VelriBex.Controls
             // One recognizer is shared by every row, so the sender is the only way to tell which
             // row was tapped.
             var selected = (Grid)sender;
-            GenericListClass rItem = null;
+            GenericListClass tappedItem = null;
             for (int i = 0; i < _uiItems.Count; i++)
             {
                 if (_uiItems[i] == selected)
                 {
                     // Row i was built from ItemsSource[i], so this holds only while the collection
                     // is unchanged since the last rebuild.
-                    rItem = ItemsSource[i];
+                    tappedItem = ItemsSource[i];
                 }
             }
             // If no row matches, the command still runs, with null.
-            ItemSelectedCommand?.Execute(rItem);
+            ItemSelectedCommand?.Execute(tappedItem);
         }
 
         void MakeView()
@@ -122,7 +122,7 @@ namespace VelriBex.Controls
                 HorizontalTextAlignment = TextAlignment.Start,
                 VerticalTextAlignment = TextAlignment.Center
             };
-            var enterButton = new Label
+            var arrowLabel = new Label
             {
                 FontSize = 18,
                 Text = ">",
@@ -140,7 +140,7 @@ namespace VelriBex.Controls
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
             grid.Children.Add(lb, 0, 0);
-            grid.Children.Add(enterButton, 1, 0);
+            grid.Children.Add(arrowLabel, 1, 0);
             // Rows are recorded in ItemsSource order; the tap handler relies on this to find the
             // item.
             _uiItems.Add(grid);

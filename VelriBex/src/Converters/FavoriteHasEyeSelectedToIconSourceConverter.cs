@@ -11,10 +11,10 @@ namespace VelriBex.Converters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // Any non-bool value, including null, yields an empty icon name.
-            if (!(value is bool isSelectedFavoriteTop)) return string.Empty;
+            if (!(value is bool hasEyeSelected)) return string.Empty;
 
             // True gives the orange eye icon and false the black one.
-            return isSelectedFavoriteTop ? "eyeoranje" : "eyeblack";
+            return hasEyeSelected ? "eyeoranje" : "eyeblack";
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

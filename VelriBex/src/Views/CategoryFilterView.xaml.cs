@@ -19,9 +19,9 @@ namespace VelriBex.Views
             base.OnAppearing();
             // Insets are known only once the page appears on iOS; other platforms read zero,
             // adding no padding.
-            var safeInserts = this.On<iOS>().SafeAreaInsets();
+            var safeInsets = this.On<iOS>().SafeAreaInsets();
 
-            categoryFilterRoot.Padding = safeInserts;
+            categoryFilterRoot.Padding = safeInsets;
         }
     }
 }

@@ -19,7 +19,7 @@ namespace VelriBex.Views
             lvTeams.IsVisible = false;
             menu.Children.Add(new SegmentedControlOption() { Text = "Info" });
             menu.Children.Add(new SegmentedControlOption() { Text = "Teams" });
-            menu.ValueChanged += (sender2, e2) => {
+            menu.ValueChanged += (sender, e) => {
                 // Compares against the option text added above, so renaming "Info" there without
                 // changing it here would make every selection show the teams list.
                 if (menu.SelectedValue.Equals("Info"))
