@@ -1254,7 +1254,7 @@ namespace VelriBex.Core.ViewModels
         public GameCalendarViewModel(ObservableCollection<Favorite> selectedFavorites, ObservableCollection<Club> clubs, ObservableCollection<Pool> pools, ObservableCollection<Game> gamesSource, ObservableCollection<Game> resultsSource, ObservableCollection<Favorite> allFavorites, Dictionary<string, Club> addedFavoriteClubs, Dictionary<string, ObservableCollection<Favorite>> fetchedClubFavorites, ObservableCollection<BlogItem> blogList, ObservableCollection<EventItem> agendaItems, MenuItemsEnum startUpTab, UserInfo user)
         {
             Logger.Log("MAIN VIEW MODEL: INIT");
-            GameSelectedCommand = new CustomCommand<Game>(async (game) => await ClubSelected(game));
+            GameSelectedCommand = new CustomCommand<Game>(async (game) => await GameSelected(game));
             CarouselItemChangedCommand = new Command<CarouselItemChangedParameterModel>(CarouselItemChanged);
             PreviousCommand = new Command(Previous);
             NextCommand = new Command(Next);
@@ -1323,8 +1323,7 @@ namespace VelriBex.Core.ViewModels
             MessagingCenter.Subscribe<OnPushOpenedMessage>(this, "open push", async (obj) => await OnPushOpened(obj));
             MessagingCenter.Subscribe<IsRefreshingCalendarMessage>(this, "Is refreshing calendar",
                                                                   async (obj) => await OnRefreshingCalendar(obj));
-            MenuItemsEnum menuItem = startUpTab;
-            MessagingCenter.Send(new ChangeSelectedTabPageMessage { SelectedTab = menuItem }, "Refresh Blog");
+            MessagingCenter.Send(new ChangeSelectedTabPageMessage { SelectedTab = startUpTab }, "Refresh Blog");
             if (DeviceService.GetOS() == OperatingSystems.Android)
             {
                 MessagingCenter.Subscribe<UpdateProfileMessage>(this, "update profile", OnUpdated);
@@ -1482,28 +1481,28 @@ namespace VelriBex.Core.ViewModels
                     IsBlogLoading = false;
                 }
                 else {
-                    List<ApiItem> blogItems = new List<ApiItem>();
+                    List<ApiItem> eventItems = new List<ApiItem>();
                     IsAgendaVisible = false;
                     IsAgendaLoading = true;
-                    dynamic responseBlogItems = await APIService.Execute(item.Id, APIMethods.GetEventItemsByCategory);
-                    foreach (EventItem blogItem in responseBlogItems)
+                    dynamic responseEventItems = await APIService.Execute(item.Id, APIMethods.GetEventItemsByCategory);
+                    foreach (EventItem eventItem in responseEventItems)
                     {
-                        blogItems.Add(new ApiItem
+                        eventItems.Add(new ApiItem
                         {
-                            Category = blogItem.category_url,
-                            ID = blogItem.url,
-                            Intro = blogItem.introduction,
+                            Category = eventItem.category_url,
+                            ID = eventItem.url,
+                            Intro = eventItem.introduction,
                             ItemType = ApiItemType.Event,
-                            Title = blogItem.title,
-                            Text = blogItem.text,
-                            StartsOn = blogItem.starts_on,
-                            EndsOn = blogItem.ends_on,
-                            Generic = new GenericListClass { ApiItemType = ApiItemType.Event, Id = blogItem.category_url },
-                            Image = blogItem.image
+                            Title = eventItem.title,
+                            Text = eventItem.text,
+                            StartsOn = eventItem.starts_on,
+                            EndsOn = eventItem.ends_on,
+                            Generic = new GenericListClass { ApiItemType = ApiItemType.Event, Id = eventItem.category_url },
+                            Image = eventItem.image
                         });
                     }
                     AgendaListSource.Clear();
-                    AgendaListSource = new ObservableCollection<ApiItem>(blogItems);
+                    AgendaListSource = new ObservableCollection<ApiItem>(eventItems);
                     IsAgendaVisible = true;
                     IsAgendaLoading = false;
                 }
@@ -1511,7 +1510,6 @@ namespace VelriBex.Core.ViewModels
             }
             else
             {
-                List<ApiItem> blogItems = new List<ApiItem>();
                 MoreNewsButtonVisible = false;
                 MoreNewsLoading = true;
                 ObservableCollection<ApiItem> blogList = new ObservableCollection<ApiItem>(BlogListSource);
@@ -1531,7 +1529,7 @@ namespace VelriBex.Core.ViewModels
                         PublishedOn = blogItem.publish_on
                     });
                 }
-                blogItems = new List<ApiItem>(blogList);
+                List<ApiItem> blogItems = new List<ApiItem>(blogList);
                 BlogListSource = new ObservableCollection<ApiItem>(blogItems);
                 MoreNewsButtonVisible = true;
                 MoreNewsLoading = false;
@@ -1568,7 +1566,7 @@ namespace VelriBex.Core.ViewModels
             {
                 foreach (EventItem item in _agendaList)
                 {
-                    ApiItem tempItem = new ApiItem
+                    items.Add(new ApiItem
                     {
                         Category = item.category_url,
                         ID = item.url,
@@ -1580,8 +1578,7 @@ namespace VelriBex.Core.ViewModels
                         Text = item.text,
                         Generic = new GenericListClass { ApiItemType = type, Id = item.category_url },
                         Image = item.image
-                    };
-                    items.Add(tempItem);
+                    });
                 }
             }
             return items;
@@ -1724,26 +1721,24 @@ namespace VelriBex.Core.ViewModels
         /// <summary>
         /// Adds a day to the current calendar item.
         /// </summary>
-        private void AddDay(bool isPlayed)
+        private void AddDay(bool isRefreshed)
         {
-            DateTime newDate = DateTime.Now;
-            newDate = DpDate.AddDays(1);
+            DateTime newDate = DpDate.AddDays(1);
             Logger.Log("CHANGE LISTSOURCE IN ADDAY");
             CarouselItems.Clear();
-            ChangeListSource(newDate, isPlayed);
+            ChangeListSource(newDate, isRefreshed);
             _oldPosition = 1;
         }
 
         /// <summary>
         /// Substracts a day to the current calendar item.
         /// </summary>
-        private void SubstractDay(bool isPlayed)
+        private void SubstractDay(bool isRefreshed)
         {
-            DateTime newDate = DateTime.Now;
-            newDate = DpDate.AddDays(-1);
+            DateTime newDate = DpDate.AddDays(-1);
             Logger.Log("CHANGE LISTSOURCE IN REMOVE DAY");
             CarouselItems.Clear();
-            ChangeListSource(newDate, isPlayed);
+            ChangeListSource(newDate, isRefreshed);
             _oldPosition = 1;
         }
 
@@ -1950,10 +1945,10 @@ namespace VelriBex.Core.ViewModels
         }
 
         /// <summary>
-        /// Clubs the selected command.
+        /// Opens the detail page of the selected game.
         /// </summary>
         /// <returns> </returns>
-        private async Task ClubSelected(Game game)
+        private async Task GameSelected(Game game)
         {
             Dialog.DisplayLoader("Wedstrijd ophalen...", true);
             Logger.Log("GAME ID: " + game.Id);
@@ -2065,8 +2060,7 @@ namespace VelriBex.Core.ViewModels
                                 settingsFavorites.Add(favorite);
                             }
 
-                            IEnumerable<PushEnabledFavorite> test = settingsFavorites.DistinctBy(x => x.Favorite.Id);
-                            SettingsFavoritesSource = new ObservableCollection<PushEnabledFavorite>(test);
+                            SettingsFavoritesSource = new ObservableCollection<PushEnabledFavorite>(settingsFavorites.DistinctBy(x => x.Favorite.Id));
                             IsGettingTags = false;
                         }
                    
@@ -2499,7 +2493,7 @@ namespace VelriBex.Core.ViewModels
                 return new CustomCommand<ApiItem>(async (ApiItem item) =>
                 {
                     Dialog.DisplayLoader("Item ophalen...", true);
-                    ApiItem itemToPass = new ApiItem();
+                    ApiItem itemToPass;
 
                     if (item.ItemType == ApiItemType.Blog)
                     {
@@ -2510,8 +2504,8 @@ namespace VelriBex.Core.ViewModels
                     else
                     {
                         dynamic responseEventItem = await APIService.Execute(item.ID, APIMethods.GetEventItemDetail);
-                        EventItem blogDetail = responseEventItem;
-                        itemToPass = blogDetail == null ? null : new ApiItem { Title = blogDetail.title, Category = blogDetail.category_url, Image = blogDetail.image, Text = blogDetail.text, ItemType = ApiItemType.Event, StartsOn = blogDetail.starts_on, EndsOn = blogDetail.ends_on, Location = "Locatie: \n" + blogDetail.location.CheckNull() };
+                        EventItem eventDetail = responseEventItem;
+                        itemToPass = eventDetail == null ? null : new ApiItem { Title = eventDetail.title, Category = eventDetail.category_url, Image = eventDetail.image, Text = eventDetail.text, ItemType = ApiItemType.Event, StartsOn = eventDetail.starts_on, EndsOn = eventDetail.ends_on, Location = "Locatie: \n" + eventDetail.location.CheckNull() };
                     }
 
                     if (itemToPass != null)
@@ -2742,10 +2736,10 @@ namespace VelriBex.Core.ViewModels
             if (obj != null)
             {
                 ObservableCollection<Game> tempGames = new ObservableCollection<Game>(_allGames.Where(x => x.Date.Equals(obj.EditedGame.Date)).ToList());
-                Game gamesOnly = tempGames.FirstOrDefault(x => x.Id == obj.EditedGame.Id);
-                if (gamesOnly != null)
+                Game editedGame = tempGames.FirstOrDefault(x => x.Id == obj.EditedGame.Id);
+                if (editedGame != null)
                 {
-                    gamesOnly.Result = obj.EditedGame.Result;
+                    editedGame.Result = obj.EditedGame.Result;
                     _allTodayGames = new ObservableCollection<Game>(tempGames.OrderBy(x => x.StartTime.ToDouble()));
                     ObservableCollection<CarouselItem> newList = new ObservableCollection<CarouselItem>
                     {
