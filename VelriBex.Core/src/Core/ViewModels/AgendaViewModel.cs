@@ -147,7 +147,6 @@ namespace VelriBex.Core.ViewModels
                 return new CustomCommand<ApiItem>(async item =>
                 {
                     Dialog.DisplayLoader("Item ophalen...", true);
-                    ApiItem item2 = new ApiItem();
                     // Loads the full event by its URL, because list items only carry summary
                     // fields; null when it could not be fetched (no network).
                     EventItem eventItem = (EventItem)await APIService.Execute(item.ID, APIMethods.GetEventItemDetail);
@@ -157,7 +156,7 @@ namespace VelriBex.Core.ViewModels
                         Dialog.DisplayAlert("Fout!", "Er liep iets mis bij het ophalen van het item!");
                         return;
                     }
-                    item2 = new ApiItem
+                    ApiItem detailItem = new ApiItem
                     {
                         Title = eventItem.title,
                         Category = eventItem.category_url,
@@ -168,7 +167,7 @@ namespace VelriBex.Core.ViewModels
                         EndsOn = eventItem.ends_on,
                         Location = "Locatie: \n" + eventItem.location.CheckNull()
                     };
-                    await Navigation.NavigateTo("BlogItemDetailViewModel", item2);
+                    await Navigation.NavigateTo("BlogItemDetailViewModel", detailItem);
                     // The loader is hidden only after navigation has finished.
                     Dialog.DisplayLoader("Item ophalen...", false);
                 });

@@ -237,13 +237,13 @@ namespace VelriBex.Core.ViewModels
 
             // SingleOrDefault throws when two board members both have the SECRETARIS function, and
             // the ToUpper call throws on a member whose BoardFunction is null.
-            var board = club.BoardMembers.SingleOrDefault(x => x.BoardFunction.ToUpper().Equals("SECRETARIS"));
+            var secretary = club.BoardMembers.SingleOrDefault(x => x.BoardFunction.ToUpper().Equals("SECRETARIS"));
 
-            if (board != null)
+            if (secretary != null)
             {
                 // The secretary's mobile number is the club's only phone shown here; CheckIfNull
                 // is passed "telefoonnummer" as the label used when the number is missing.
-                PhoneNr = board.MobileNr.CheckIfNull("telefoonnummer");
+                PhoneNr = secretary.MobileNr.CheckIfNull("telefoonnummer");
             }
             else
             {
@@ -286,11 +286,11 @@ namespace VelriBex.Core.ViewModels
         private void InitLists(Club club)
         {
             //Initialize team list
-            var lst = new ObservableCollection<GenericListClass>();
+            var teamItems = new ObservableCollection<GenericListClass>();
 
             foreach (var t in club.Teams)
             {
-                lst.Add(new GenericListClass
+                teamItems.Add(new GenericListClass
                 {
                     Id = t.Id,
                     Name = t.Name,
@@ -300,7 +300,7 @@ namespace VelriBex.Core.ViewModels
 
             // Sorting happens on this copy, so teams appear alphabetically whatever order the API
             // returns them in.
-            TeamsSource = new ObservableCollection<GenericListClass>(lst.OrderBy(x => x.Name));
+            TeamsSource = new ObservableCollection<GenericListClass>(teamItems.OrderBy(x => x.Name));
 
             //Initialize competitions list
             _clubPools = new ObservableCollection<Pool>();
@@ -316,11 +316,11 @@ namespace VelriBex.Core.ViewModels
                 }
             }
 
-            var lst2 = new ObservableCollection<GenericListClass>();
+            var competitionItems = new ObservableCollection<GenericListClass>();
 
             foreach (var p in _clubPools)
             {
-                lst2.Add(new GenericListClass
+                competitionItems.Add(new GenericListClass
                 {
                     Id = p.Id,
                     Name = p.Name,
@@ -329,7 +329,7 @@ namespace VelriBex.Core.ViewModels
             }
 
             // Unlike the teams list, this one keeps insertion order with no sort.
-            CompetitionsSource = lst2;
+            CompetitionsSource = competitionItems;
         }
 
         #endregion

@@ -163,33 +163,33 @@ namespace VelriBex.Core.ViewModels
                     // 0 equals 0.
                     if (selectedFavsCount == _favoritesToShow.Count)
                     {
-                        var i = new ObservableCollection<Favorite>();
+                        var updatedFavorites = new ObservableCollection<Favorite>();
                         foreach (var fav in _favoritesToShow)
                         {
                             fav.IsSelected = false;
                             fav.HasEyeSelected = false;
-                            i.Add(fav);
+                            updatedFavorites.Add(fav);
                         }
 
                         AllFavosSource = "star.png";
                         _teams.Clear();
-                        FavoritesSource = i;
+                        FavoritesSource = updatedFavorites;
                     }
                     else
                     {
-                        var i = new ObservableCollection<Favorite>();
+                        var updatedFavorites = new ObservableCollection<Favorite>();
                         foreach (var fav in _favoritesToShow)
                         {
                             fav.IsSelected = true;
                             fav.HasEyeSelected = true;
-                            i.Add(fav);
+                            updatedFavorites.Add(fav);
                         }
 
                         AllFavosSource = "starFilled.png";
                         // This copies into a new collection, so any reference held to the previous
                         // _teams no longer changes. Teams already picked are not added twice.
                         _teams = new ObservableCollection<Favorite>(_teams.Union(_favoritesToShow).ToList());
-                        FavoritesSource = i;
+                        FavoritesSource = updatedFavorites;
                     }
                 });
             }

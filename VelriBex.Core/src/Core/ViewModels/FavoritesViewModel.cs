@@ -107,14 +107,14 @@ namespace VelriBex.Core.ViewModels
         #endregion
 
         #region CTOR
-        public FavoritesViewModel(ObservableCollection<Favorite> favoritesToShow, ObservableCollection<Club> clubs, ObservableCollection<Pool> pools, Dictionary<string, Club> addedFavoriteClubs, Dictionary<string, ObservableCollection<Favorite>> fetchedClubFavorites, ObservableCollection<Favorite> alreadyPickedFavorites, MenuItemsEnum startUpTab, UserInfo user)
+        public FavoritesViewModel(ObservableCollection<Favorite> favoritesToShow, ObservableCollection<Club> clubs, ObservableCollection<Pool> pools, Dictionary<string, Club> fetchedClubs, Dictionary<string, ObservableCollection<Favorite>> fetchedClubFavorites, ObservableCollection<Favorite> alreadyPickedFavorites, MenuItemsEnum startUpTab, UserInfo user)
         {
             _user = user;
             _startUpTab = startUpTab;
             _favoritesToShow = favoritesToShow;
             _clubs = clubs;
             _pools = pools;
-            _fetchedClubs = addedFavoriteClubs;
+            _fetchedClubs = fetchedClubs;
             _fetchedClubFavorites = fetchedClubFavorites;
             _favoritesToPass = alreadyPickedFavorites;
 
@@ -151,23 +151,20 @@ namespace VelriBex.Core.ViewModels
         {
             if (obj.HasTeamSelected)
             {
-                var favoritesToShowCopy = _favoritesToShow;
-                var copy = FavoritesSource;
+                var shownFavorites = FavoritesSource;
 
                 //opgehaalde teams zitten bij clubs !
-                var itemToMakeVisible = favoritesToShowCopy.SingleOrDefault(x => x.Id == obj.SelectedClub.Id);
+                var itemToMakeVisible = _favoritesToShow.SingleOrDefault(x => x.Id == obj.SelectedClub.Id);
                 itemToMakeVisible.HasTeamsSelected = true;
-
-                _favoritesToShow = favoritesToShowCopy;
                 
-                if(copy.SingleOrDefault(x => x.Id == obj.SelectedClub.Id) != null)
+                if(shownFavorites.SingleOrDefault(x => x.Id == obj.SelectedClub.Id) != null)
                 {
-                    copy.SingleOrDefault(x => x.Id == obj.SelectedClub.Id).HasTeamsSelected = true;
+                    shownFavorites.SingleOrDefault(x => x.Id == obj.SelectedClub.Id).HasTeamsSelected = true;
                 }
 
                 // Assigning a new collection raises PropertyChanged for FavoritesSource, so the
                 // list redraws the changed HasTeamsSelected flag.
-                FavoritesSource = new ObservableCollection<Favorite>(copy);
+                FavoritesSource = new ObservableCollection<Favorite>(shownFavorites);
             }
 
             // Favorites are appended without checking for duplicates. RefreshList and the save
@@ -245,7 +242,7 @@ namespace VelriBex.Core.ViewModels
 
                     Dialog.DisplayLoader("Teams ophalen...", true);
 
-                    Club client = null;
+                    Club club = null;
 
                     ObservableCollection<Favorite> fetchedFavorites = new ObservableCollection<Favorite>();
 
@@ -254,14 +251,14 @@ namespace VelriBex.Core.ViewModels
                     // visits.
                     if (_fetchedClubs.ContainsKey(obj.Id))
                     {
-                        client = _fetchedClubs[obj.Id];
+                        club = _fetchedClubs[obj.Id];
                         fetchedFavorites = _fetchedClubFavorites[obj.Id];
                     }
                     else
                     {
-                        client = (Club)await APIService.Execute(obj.Id, APIMethods.GetClubDetail);
+                        club = (Club)await APIService.Execute(obj.Id, APIMethods.GetClubDetail);
 
-                        foreach (var team in client.Teams)
+                        foreach (var team in club.Teams)
                         {
 
                             // Each team becomes a Team favorite that starts unselected. It uses
@@ -273,14 +270,14 @@ namespace VelriBex.Core.ViewModels
                                 Name = team.Name,
                                 Type = FavType.Team,
                                 TopFavorite = TopFavoritesEnum.Other,
-                                LogoSource = client.Id == null ? "icon.png" : "http://media.example/clubdata/organisatie/" + client.Id + "_Small.jpg",
+                                LogoSource = club.Id == null ? "icon.png" : "http://media.example/clubdata/organisatie/" + club.Id + "_Small.jpg",
                                 Entity = "100"
                             };
 
                             fetchedFavorites.Add(favorite);
                         }
-                        client.LogoSource = client.Id == null ? "icon.png" : "http://media.example/clubdata/organisatie/" + client.Id + "_Small.jpg";
-                        _fetchedClubs.Add(obj.Id, client);
+                        club.LogoSource = club.Id == null ? "icon.png" : "http://media.example/clubdata/organisatie/" + club.Id + "_Small.jpg";
+                        _fetchedClubs.Add(obj.Id, club);
                         _fetchedClubFavorites.Add(obj.Id, fetchedFavorites);
                     }
 
@@ -332,18 +329,18 @@ namespace VelriBex.Core.ViewModels
 
                     // Without a user Id there is no account to update, so saving counts as
                     // successful and games are still loaded.
-                    bool userInfoIdMatchesWebsite = true;
+                    bool favoritesSaved = true;
 
                     if(_user.Id != null)
                     {
                         Logger.Log("FAVORITE DONE COMMAND: BEFORE CALLING UPDATE USER FAVORITES CALL");
                         // Favorites are made unique by Id before upload, because the same item can
                         // be added from search, top favourites and the teams screen.
-                        userInfoIdMatchesWebsite = await APIService.UpdateUserFavorites(new ObservableCollection<Favorite>(_favoritesToPass.DistinctBy(x => x.Id).ToList()));
+                        favoritesSaved = await APIService.UpdateUserFavorites(new ObservableCollection<Favorite>(_favoritesToPass.DistinctBy(x => x.Id).ToList()));
                         Logger.Log("FAVORITE DONE COMMAND: AFTER CALLING UPDATE USER FAVORITES CALL");
                     }
 
-                    if (userInfoIdMatchesWebsite)
+                    if (favoritesSaved)
                     {
                         Logger.Log("FAVORITE DONE COMMAND: BEFORE FETCHING GAMES");
 
@@ -354,28 +351,28 @@ namespace VelriBex.Core.ViewModels
                             switch (fave.Type)
                             {
                                 case FavType.Club:
-                                    ObservableCollection<Game> club = (ObservableCollection<Game>)await APIService.Execute(fave.Id, APIMethods.GetClubGames);
+                                    ObservableCollection<Game> clubGames = (ObservableCollection<Game>)await APIService.Execute(fave.Id, APIMethods.GetClubGames);
 
                                     Logger.Log("FAVORITE DONE COMMAND: FETCHED CLUB GAME");
-                                    foreach (var item in club)
+                                    foreach (var item in clubGames)
                                     {
                                         gamesToPass.Add(item);
                                     }
                                     break;
                                 case FavType.Team:
-                                    ObservableCollection<Game> team = (ObservableCollection<Game>)await APIService.Execute(fave.Id, APIMethods.GetTeamGames);
+                                    ObservableCollection<Game> teamGames = (ObservableCollection<Game>)await APIService.Execute(fave.Id, APIMethods.GetTeamGames);
 
                                     Logger.Log("FAVORITE DONE COMMAND: FETCHED TEAM GAME");
-                                    foreach (var item in team)
+                                    foreach (var item in teamGames)
                                     {
                                         gamesToPass.Add(item);
                                     }
                                     break;
                                 case FavType.Reeks:
-                                    ObservableCollection<Game> pool = (ObservableCollection<Game>)await APIService.Execute(fave.Id, APIMethods.GetCompetitionGames);
+                                    ObservableCollection<Game> poolGames = (ObservableCollection<Game>)await APIService.Execute(fave.Id, APIMethods.GetCompetitionGames);
 
                                     Logger.Log("FAVORITE DONE COMMAND: FETCHED POOL GAME");
-                                    foreach (var item in pool)
+                                    foreach (var item in poolGames)
                                     {
                                         gamesToPass.Add(item);
                                     }

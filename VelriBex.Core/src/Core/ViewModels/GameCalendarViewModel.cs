@@ -1245,13 +1245,13 @@ namespace VelriBex.Core.ViewModels
         /// <param name="gamesSource">The games source.</param>
         /// <param name="resultsSource">The results source.</param>
         /// <param name="allFavorites">All favorites.</param>
-        /// <param name="addedFavoriteClubs">The added favorite clubs.</param>
+        /// <param name="fetchedClubs">The clubs fetched so far, by Id.</param>
         /// <param name="fetchedClubFavorites">The fetched club favorites.</param>
         /// <param name="blogList">The blog list.</param>
         /// <param name="agendaItems">The agenda items.</param>
         /// <param name="startUpTab">The start up tab.</param>
         /// <param name="user">The user.</param>
-        public GameCalendarViewModel(ObservableCollection<Favorite> selectedFavorites, ObservableCollection<Club> clubs, ObservableCollection<Pool> pools, ObservableCollection<Game> gamesSource, ObservableCollection<Game> resultsSource, ObservableCollection<Favorite> allFavorites, Dictionary<string, Club> addedFavoriteClubs, Dictionary<string, ObservableCollection<Favorite>> fetchedClubFavorites, ObservableCollection<BlogItem> blogList, ObservableCollection<EventItem> agendaItems, MenuItemsEnum startUpTab, UserInfo user)
+        public GameCalendarViewModel(ObservableCollection<Favorite> selectedFavorites, ObservableCollection<Club> clubs, ObservableCollection<Pool> pools, ObservableCollection<Game> gamesSource, ObservableCollection<Game> resultsSource, ObservableCollection<Favorite> allFavorites, Dictionary<string, Club> fetchedClubs, Dictionary<string, ObservableCollection<Favorite>> fetchedClubFavorites, ObservableCollection<BlogItem> blogList, ObservableCollection<EventItem> agendaItems, MenuItemsEnum startUpTab, UserInfo user)
         {
             Logger.Log("MAIN VIEW MODEL: INIT");
             GameSelectedCommand = new CustomCommand<Game>(async (game) => await GameSelected(game));
@@ -1269,7 +1269,7 @@ namespace VelriBex.Core.ViewModels
             _allPools = pools;
             _selectedFavorites = selectedFavorites;
             _allFavorites = allFavorites;
-            _fetchedClubs = addedFavoriteClubs;
+            _fetchedClubs = fetchedClubs;
             _fetchedClubFavorites = fetchedClubFavorites;
             _blogList = blogList;
             _agendaList = agendaItems;

@@ -218,7 +218,7 @@ namespace VelriBex.Core.ViewModels
                         {
                             foreach (var club in rel.AllCurrentClubs)
                             {
-                                var clubsByName = new TitleValuePair()
+                                var clubRow = new TitleValuePair()
                                 {
                                     Title = club.ClubName,
                                     CurrentType = TVType.CURRENTCLUB,
@@ -231,7 +231,7 @@ namespace VelriBex.Core.ViewModels
                                     IsOrange = true,
                                     MemberFromDate = club.MemberFromDate
                                 };
-                                tvList.Add(clubsByName);
+                                tvList.Add(clubRow);
                             }
                         }
                         break;
@@ -240,7 +240,7 @@ namespace VelriBex.Core.ViewModels
                         {
                             foreach (var club in rel.AllPreviousClubs)
                             {
-                                var clubsByName = new TitleValuePair()
+                                var clubRow = new TitleValuePair()
                                 {
                                     Title = club.ClubName,
                                     CurrentType = TVType.PREVIOUSCLUB,
@@ -253,7 +253,7 @@ namespace VelriBex.Core.ViewModels
                                     IsOrange = true,
                                     MemberFromDate = club.MemberFromDate
                                 };
-                                tvList.Add(clubsByName);
+                                tvList.Add(clubRow);
                             }
                         }
                         break;
@@ -263,7 +263,7 @@ namespace VelriBex.Core.ViewModels
                             // Team rows carry no date. They are matched back by name alone.
                             foreach (var team in rel.AllTeams)
                             {
-                                var teamsByName = new TitleValuePair()
+                                var teamRow = new TitleValuePair()
                                 {
                                     Title = team.TeamName,
                                     CurrentType = TVType.TEAM,
@@ -275,7 +275,7 @@ namespace VelriBex.Core.ViewModels
                                     }),
                                     IsOrange = true,
                                 };
-                                tvList.Add(teamsByName);
+                                tvList.Add(teamRow);
                             }
                         }
                         break;
@@ -308,25 +308,25 @@ namespace VelriBex.Core.ViewModels
                 case "LIDMAATSCHAP HUIDIGE CLUBS":
                     // Opens a list-level page in which only AllCurrentClubs is set. That page then
                     // shows one row for each club.
-                    var res = new HistoryGenericClass()
+                    var allCurrentClubs = new HistoryGenericClass()
                     {
                         AllCurrentClubs = obj.ValueToPass as List<MemberShipHistory>
                     };
-                    await Navigation.NavigateTo("HistoryViewModel", res);
+                    await Navigation.NavigateTo("HistoryViewModel", allCurrentClubs);
                     break;
                 case "LIDMAATSCHAP VORIGE CLUBS":
-                    var res2 = new HistoryGenericClass()
+                    var allPreviousClubs = new HistoryGenericClass()
                     {
                         AllPreviousClubs = obj.ValueToPass as List<MemberShipHistory>
                     };
-                    await Navigation.NavigateTo("HistoryViewModel", res2);
+                    await Navigation.NavigateTo("HistoryViewModel", allPreviousClubs);
                     break;
                 case "AANGESLOTEN TEAMS":
-                    var res3 = new HistoryGenericClass()
+                    var allTeams = new HistoryGenericClass()
                     {
                         AllTeams = obj.ValueToPass as List<MemberTeam>
                     };
-                    await Navigation.NavigateTo("HistoryViewModel", res3);
+                    await Navigation.NavigateTo("HistoryViewModel", allTeams);
                     break;
                 default:
                     // Rows created for each club or team have free-text titles, so they are

@@ -151,7 +151,7 @@ namespace VelriBex.Core.ViewModels
                     await Task.Run(async () =>
                     {
                         await GetFavorites()
-                            .ContinueWith(async arg1 =>
+                            .ContinueWith(async _ =>
                             {
                                 await FetchDataFromBackend().ContinueWith(delegate
                                 {
@@ -194,9 +194,7 @@ namespace VelriBex.Core.ViewModels
 
             if (_user != null)
             {
-                var favs = new List<FavoriteToPass>();
-
-                favs = _user.Favorites;
+                var favs = _user.Favorites;
 
                 var gamesToPass = new ObservableCollection<Game>();
                 _favoritesPicked = new ObservableCollection<Favorite>();
@@ -226,11 +224,11 @@ namespace VelriBex.Core.ViewModels
                                 case 103:
                                     ObservableCollection<Game> compGames = (ObservableCollection<Game>)await APIService.Execute(item.Guid, APIMethods.GetCompetitionGames);
                                     if (compGames != null) foreach(var game in compGames)gamesToPass.Add(game);
-                                    var compString = string.Empty;
+                                    var poolLogoSource = string.Empty;
                                     if (_favoritesToShow.SingleOrDefault(x => x.Id == item.Guid) != null)
-                                        compString = _favoritesToShow.SingleOrDefault(x => x.Id == item.Guid)
+                                        poolLogoSource = _favoritesToShow.SingleOrDefault(x => x.Id == item.Guid)
                                             .LogoSource;
-                                    _favoritesPicked.Add(new Favorite() { Id = item.Guid, HasEyeSelected = true, IsSelected = true, Type = Core.Model.Enum.FavType.Reeks, Name = item.Name, LogoSource = compString ?? string.Empty });
+                                    _favoritesPicked.Add(new Favorite() { Id = item.Guid, HasEyeSelected = true, IsSelected = true, Type = Core.Model.Enum.FavType.Reeks, Name = item.Name, LogoSource = poolLogoSource ?? string.Empty });
                                     break;
                             }
                         }

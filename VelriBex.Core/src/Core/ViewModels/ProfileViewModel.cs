@@ -205,7 +205,7 @@ namespace VelriBex.Core.ViewModels
         #endregion
 
         #region Constructor
-        public ProfileViewModel(ObservableCollection<Favorite> favoritesToShow, ObservableCollection<Club> clubs, ObservableCollection<Pool> pools, Dictionary<string, Club> addedFavoriteClubs, Dictionary<string, ObservableCollection<Favorite>> fetchedClubFavorites, ObservableCollection<Favorite> alreadyPickedFavorites, MenuItemsEnum startUpTab, UserInfo user)
+        public ProfileViewModel(ObservableCollection<Favorite> favoritesToShow, ObservableCollection<Club> clubs, ObservableCollection<Pool> pools, Dictionary<string, Club> fetchedClubs, Dictionary<string, ObservableCollection<Favorite>> fetchedClubFavorites, ObservableCollection<Favorite> alreadyPickedFavorites, MenuItemsEnum startUpTab, UserInfo user)
         {
             _user = user;
             ClubsGroupedSource = new ObservableCollection<GroupedClubList<GenericListClass>>();
@@ -213,7 +213,7 @@ namespace VelriBex.Core.ViewModels
             _favoritesToShow = favoritesToShow;
             _clubs = clubs;
             _pools = pools;
-            _fetchedClubs = addedFavoriteClubs;
+            _fetchedClubs = fetchedClubs;
             _fetchedClubFavorites = fetchedClubFavorites;
             _favoritesToPass = alreadyPickedFavorites;
             _startUpTab = startUpTab;
@@ -355,12 +355,11 @@ namespace VelriBex.Core.ViewModels
             foreach (var currentHistory in currentClubHistories)
             {
               
-                var temp = new GenericListClass
+                currentClubTempList.Add(new GenericListClass
                 {
                     Name = currentHistory.ClubName,
                     Id = currentHistory.ClubId
-                };
-                currentClubTempList.Add(temp);
+                });
             }
 
             CurrentClubList = new ObservableCollection<GenericListClass>(currentClubTempList);
@@ -382,12 +381,11 @@ namespace VelriBex.Core.ViewModels
             {
                 if (!previousClubTempList.Select(x => x.Name).Contains(previousHistory.ClubName))
                 {
-                    var temp = new GenericListClass
+                    previousClubTempList.Add(new GenericListClass
                     {
                         Name = previousHistory.ClubName,
                         Id = previousHistory.ClubId
-                    };
-                    previousClubTempList.Add(temp);
+                    });
                 }
             }
 

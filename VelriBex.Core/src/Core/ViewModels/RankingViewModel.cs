@@ -57,15 +57,15 @@ namespace VelriBex.Core.ViewModels
                 IsPoolAvailable = true;
                 // The collection is filled first and assigned in one step. The view then gets a
                 // single TeamsSource change rather than one CollectionChanged per team.
-                ObservableCollection<Team> oc = new ObservableCollection<Team>();
+                ObservableCollection<Team> teams = new ObservableCollection<Team>();
 
                 if (gamePool.Teams != null)
                 {
                     foreach (var item in gamePool.Teams)
                     {
-                        oc.Add(item);
+                        teams.Add(item);
                     }
-                    TeamsSource = oc;
+                    TeamsSource = teams;
                     // The heading shows the pool name in upper case.
                     CompetitionText = gamePool.Name.ToUpper();
                 }

@@ -243,10 +243,10 @@ namespace VelriBex.Core.ViewModels
                 return false;
         }
 
-        private bool IsValidPassword(string input, string input2)
+        private bool IsValidPassword(string confirmation, string password)
         {
             // Null or empty on either side fails.
-            if (!string.IsNullOrEmpty(input) && !string.IsNullOrEmpty(input2) && input.Equals(input2))
+            if (!string.IsNullOrEmpty(confirmation) && !string.IsNullOrEmpty(password) && confirmation.Equals(password))
                 return true;
             else
                 return false;
