@@ -104,9 +104,9 @@ namespace VelriBex.Model
                     // The pattern "mm" means minutes, not month, so the month part of the date is
                     // not kept; "05-03-2024" comes back as "05-00-2024". Throws on any date not in
                     // this two-two-four shape.
-                    DateTime dateString = DateTime.ParseExact(Date, "dd-mm-yyyy", null);
+                    DateTime date = DateTime.ParseExact(Date, "dd-mm-yyyy", null);
 
-                    return dateString.ToString("dd-mm-yyyy") + " " + StartTime.Replace('.', ':');
+                    return date.ToString("dd-mm-yyyy") + " " + StartTime.Replace('.', ':');
                 }
                 else
                 {

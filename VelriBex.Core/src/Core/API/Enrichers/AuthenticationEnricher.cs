@@ -14,7 +14,7 @@ namespace VelriBex.Core.API.Enrichers
 
         public async Task Enrich(HttpRequestMessage request, CancellationToken cancellationToken)
         {
-            var encodedValue = String.Empty;
+            string encodedValue;
 
             if (request.RequestUri.AbsoluteUri.Contains("bridator"))
             {
