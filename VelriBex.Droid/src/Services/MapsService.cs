@@ -13,16 +13,16 @@ namespace VelriBex.Droid.Services
     /// </summary>
     public class MapsService : IMapsService
     {
-        public void OpenMaps(string ltd, string lng)
+        public void OpenMaps(string latitude, string longitude)
         {
             string directions = "https://www.google.com/maps/dir/?api=1&destination=";
 
             // Commas become dots, so a coordinate written with a decimal comma such as "51,5"
             // becomes "51.5" and does not collide with the comma between lat and lng.
-            string lat = ltd.Replace(',', '.');
-            string lang = lng.Replace(',', '.');
+            string lat = latitude.Replace(',', '.');
+            string lng = longitude.Replace(',', '.');
 
-            Uri uri = Uri.Parse($"{directions}{lat},{lang}&travelmode={"driving"}");
+            Uri uri = Uri.Parse($"{directions}{lat},{lng}&travelmode=driving");
 
             Intent intent = new Intent(Intent.ActionView, uri);
 

@@ -2,6 +2,6 @@ namespace VelriBex.Core.Services
 {
     public interface IMapsService
     {
-        void OpenMaps(string ltd, string lng);
+        void OpenMaps(string latitude, string longitude);
     }
 }
