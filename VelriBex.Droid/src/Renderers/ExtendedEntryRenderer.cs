@@ -1,4 +1,3 @@
-using Android.App;
 using Android.Content;
 using Android.Graphics;
 using Android.Text.Method;
@@ -19,7 +18,7 @@ namespace VelriBex.Droid.Renderers
     /// </summary>
     public class ExtendedEntryRenderer : EntryRenderer
     {
-        private EditText _et;
+        private EditText _editText;
 
         public ExtendedEntryRenderer(Context context) : base(context)
         {
@@ -28,7 +27,7 @@ namespace VelriBex.Droid.Renderers
         protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.Entry> e)
         {
             base.OnElementChanged(e);
-            _et = Control;
+            _editText = Control;
 
             if (Element != null)
             {
@@ -42,7 +41,7 @@ namespace VelriBex.Droid.Renderers
                 // Only the ten digits are accepted, so no sign, decimal separator or spaces.
                 if (((ExtendedEntry)Element).IsNumeric)
                 {
-                    ((TextView)Control).KeyListener = DigitsKeyListener.GetInstance("1234567890");
+                    Control.KeyListener = DigitsKeyListener.GetInstance("1234567890");
                 }
             }
         }
@@ -54,11 +53,11 @@ namespace VelriBex.Droid.Renderers
             // for the Window lookup.
             if (e.HasFocus)
             {
-                ((Activity)(Context as Xamarin.Forms.Platform.Android.FormsAppCompatActivity)).Window.SetSoftInputMode(SoftInput.AdjustResize);
+                (Context as Xamarin.Forms.Platform.Android.FormsAppCompatActivity).Window.SetSoftInputMode(SoftInput.AdjustResize);
             }
             else
             {
-                ((Activity)(Context as Xamarin.Forms.Platform.Android.FormsAppCompatActivity)).Window.SetSoftInputMode(SoftInput.AdjustNothing);
+                (Context as Xamarin.Forms.Platform.Android.FormsAppCompatActivity).Window.SetSoftInputMode(SoftInput.AdjustNothing);
             }
         }
 
@@ -76,7 +75,7 @@ namespace VelriBex.Droid.Renderers
             {
                 if (Element != null)
                 {
-                    ((TextView)Control).KeyListener = DigitsKeyListener.GetInstance("1234567890");
+                    Control.KeyListener = DigitsKeyListener.GetInstance("1234567890");
                 }
             }
         }

@@ -82,7 +82,7 @@ namespace VelriBex.Droid.Renderers
                 // Cached resources are used even when stale; the network is used only when nothing
                 // is cached.
                 _webView.Settings.CacheMode = CacheModes.CacheElseNetwork;
-                _webView.SetWebViewClient(new MarkdownViewClient());
+                _webView.SetWebViewClient(new ExternalLinkWebViewClient());
                 _viewTreeObserver = _webView.ViewTreeObserver;
                 _viewTreeObserver.PreDraw += ResizeWebView;
                 SetNativeControl(_webView);
@@ -126,9 +126,7 @@ namespace VelriBex.Droid.Renderers
                     }
                 }
 
-                var replacedTwo = sb2.ToString();
-
-                sb.Append(replacedTwo);
+                sb.Append(sb2.ToString());
                 if (i < imgSplitText.Length - 1)
                 {
                     sb.Append("<img");
@@ -161,8 +159,7 @@ namespace VelriBex.Droid.Renderers
                     sb4.Append(res[j]);
                 }
 
-                var replacedTextTwo = sb4.ToString();
-                sb3.Append(replacedTextTwo);
+                sb3.Append(sb4.ToString());
                 if (i < ifrSplitText.Length - 1)
                 {
                     sb3.Append(@"<iframe");
@@ -233,7 +230,7 @@ namespace VelriBex.Droid.Renderers
     /// Opens http and https links in an external app through ACTION_VIEW. Returning true keeps the
     /// WebView from loading them; other schemes load in place.
     /// </summary>
-    class MarkdownViewClient : WebViewClient
+    class ExternalLinkWebViewClient : WebViewClient
     {
         /// <summary>
         /// Android uses this string overload before API 24 and the request overload from API 24 on.

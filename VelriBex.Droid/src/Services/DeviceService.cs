@@ -32,8 +32,7 @@ namespace VelriBex.Droid.Services
 
         private int ConvertPixelsToDp(float pixelValue)
         {
-            var dp = (int)((pixelValue) / Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Resources.DisplayMetrics.Density);
-            return dp;
+            return (int)((pixelValue) / Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Resources.DisplayMetrics.Density);
         }
 
         public void KillApp()

@@ -371,11 +371,11 @@ namespace VelriBex.Droid.Services
         public Task<CameraOptions> OpenCameraOptionsChooser(string title, string message, string option1, string option2,
             string cancelOption)
         {
-            var cd_context = Forms.Context;
+            var context = Forms.Context;
             var tcs = new TaskCompletionSource<CameraOptions>();
             // Built without the app dialog style, so it uses the context's default theme, unlike
             // the other dialogs.
-            var dialog = new AlertDialog.Builder(cd_context);
+            var dialog = new AlertDialog.Builder(context);
             dialog.SetTitle(title);
             dialog.SetMessage(message);
             dialog.SetPositiveButton(option1, (EventHandler<DialogClickEventArgs>)null);
